@@ -1,0 +1,46 @@
+using System;
+using System.Threading.Tasks;
+using ElleLia.Core.Architecture.Data;
+using ElleLia.Core.Extensions;
+using ElleLia.VF.Settlement.Logic;
+using GameCreator.Runtime.Characters;
+using GameCreator.Runtime.Common;
+using GameCreator.Runtime.VisualScripting;
+using UnityEngine;
+
+namespace ElleLia.VF.Agriculture.Logic
+{
+    /// <summary>
+    /// Picks the harvest-ready field closest to the character and writes its game object out.
+    /// </summary>
+    [Serializable]
+    [Version(1, 0, 2)]
+    [Title("Farmshed Get Field To Harvest")]
+    [Category("EVVOVO/Farmshed/Farmshed Get Field To Harvest")]
+    [Image(typeof(IconVector3), ColorTheme.Type.TextLight)]
+    public class InstructionFarmshedGetFieldToHarvest : Instruction
+    {
+        [SerializeField] protected PropertyGetGameObject _character = GetGameObjectPlayer.Create();
+        [SerializeField] protected PropertySetGameObject _field = new();
+
+        public override string Title => $"Farmshed Get Field To Harvest on {_character}";
+
+        protected override Task Run(Args p_args)
+        {
+            var container = _character.GetContainer(p_args);
+
+            if (container.GetElement<IWorkplaceAiManager>(false)?.Workplace is not FarmshedObjectManager farmshed) return null;
+
+            var position = container.GameObject.transform.position;
+            var fieldToHarvest = farmshed.FieldsController.GetClosestFieldToHarvest(position);
+
+            // When nothing is ready, the output property keeps its previous value.
+            if (fieldToHarvest != null)
+            {
+                _field.Set(fieldToHarvest.Container.GameObject, p_args);
+            }
+
+            return DefaultResult;
+        }
+    }
+}

@@ -1,0 +1,68 @@
+namespace ElleLia.VF.Agriculture.Logic
+{
+    using System.Threading.Tasks;
+    using ElleLia.Core.Extensions;
+    using ElleLia.VF.Settlement.Logic;
+    using GameCreator.Runtime.Characters;
+    using GameCreator.Runtime.Common;
+    using GameCreator.Runtime.VisualScripting;
+    using UnityEngine;
+
+    [Title("Farmshed Get Field To Sow")]
+    [Category("EVVOVO/Farmshed/Farmshed Get Field To Sow")]
+    [Image(typeof(IconVector3), ColorTheme.Type.Purple)]
+    [Version(1, 0, 2)]
+    [System.Serializable]
+    public class InstructionFarmshedGetFieldToSow : Instruction
+    {
+        [SerializeField]
+        [HideInInspector]
+        protected PropertyGetGameObject _character = GetGameObjectSelf.Create();
+        [SerializeField]
+        protected PropertySetGameObject _field = new();
+
+        public override string Title => "Farmshed Get Field To Sow";
+
+        protected override Task Run(Args p_args)
+        {
+            var container = this._character.GetContainer(p_args);
+
+            var aiManager = container.GetElement<IWorkplaceAiManager>();
+
+            if (aiManager?.Workplace is not FarmshedObjectManager farmshedManager)
+            {
+                return null;
+            }
+
+            var characterPosition = container.GameObject.transform.position;
+
+            var field = farmshedManager.FieldsController.GetClosestField(characterPosition, (p_field) =>
+            {
+                // As with ploughing, a field without any order passes this filter and is then
+                // dropped by the null check below.
+                return p_field.CurrentController is AgricultureSowedController && farmshedManager.OrdersController.GetOrderOrDefault(p_field)?.Settler == null;
+            });
+
+            if (field == null)
+            {
+                return DefaultResult;
+            }
+
+            var order = farmshedManager.OrdersController.GetOrderOrDefault(field);
+
+            if (order == null)
+            {
+                return DefaultResult;
+            }
+
+            // Binding the settler here keeps a second worker from picking the same field on its
+            // next search.
+            order.AssignField(field);
+            order.AssignSetter(aiManager.Settler);
+
+            this._field.Set(field.Container.GameObject, p_args);
+
+            return DefaultResult;
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Threading.Tasks;
+using ElleLia.Core.Extensions;
+using ElleLia.VF.Settlement.Logic;
+using GameCreator.Runtime.Characters;
+using GameCreator.Runtime.Common;
+using GameCreator.Runtime.VisualScripting;
+using UnityEngine;
+
+namespace ElleLia.VF.Agriculture.Logic
+{
+ /// <summary>
+ /// Writes how many of the worker's farmshed fields still need clearing into a number property.
+ /// </summary>
+ [Serializable]
+    [Version(1, 0, 2)]
+    [Title("Farmshed Get Fields Count To Clear")]
+    [Category("EVVOVO/Farmshed/Farmshed Get Fields Count To Clear")]
+    [Image(typeof(IconVector3), ColorTheme.Type.TextLight)]
+    public class InstructionFarmshedGetFieldsCountToClear : Instruction
+    {
+        [SerializeField] protected PropertyGetGameObject _character = GetGameObjectPlayer.Create();
+        [SerializeField] protected PropertySetNumber _fieldCount = new();
+
+        public override string Title => $"Farmshed Get Fields Count To Clear on {_character}";
+
+        protected override Task Run(Args p_args)
+        {
+            var container = _character.GetContainer(p_args);
+
+            // Returns a null task and leaves the number untouched when the character has no
+            // farmshed workplace.
+            if (container.GetElement<IWorkplaceAiManager>(false)?.Workplace is not FarmshedObjectManager farmshed) return null;
+
+            _fieldCount.Set(farmshed.FieldsController.GetFieldsToClearCount(), p_args);
+
+            return DefaultResult;
+        }
+    }
+}

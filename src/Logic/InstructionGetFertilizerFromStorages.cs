@@ -1,0 +1,80 @@
+namespace ElleLia.VF.Agriculture.Logic
+{
+    using System.Threading.Tasks;
+    using ElleLia.Core.Extensions;
+    using ElleLia.VF.Agriculture.Data;
+    using ElleLia.VF.Items.Inventory.Logic;
+    using ElleLia.VF.Settlement.Logic;
+    using GameCreator.Runtime.Common;
+    using GameCreator.Runtime.VisualScripting;
+    using UnityEngine;
+
+    [Title("Get Fertilizer From Storages")]
+    [Category("EVVOVO/Farmshed/Get Fertilizer From Storages")]
+    [Image(typeof(IconVector3), ColorTheme.Type.Purple)]
+    [Version(1, 0, 2)]
+    [System.Serializable]
+    internal class InstructionGetFertilizerFromStorages : Instruction
+    {
+        [SerializeField]
+        protected PropertyGetGameObject _character = GetGameObjectSelf.Create();
+
+        public override string Title => "Get Fertilizer From Storages";
+
+        protected override Task Run(Args p_args)
+        {
+            var objectContainer = this._character.GetContainer(p_args);
+
+            var targetInventoryManager = objectContainer.GetElement<IInventoryObjectManager>(true);
+
+            // Unlike the farmshed steps, this does not check the workplace type, so any workplace
+            // with a chest can supply fertiliser.
+            var aiManager = objectContainer.GetElement<IWorkplaceAiManager>(true);
+
+            var sceneController = objectContainer.Scene.GetElement<IStorageSceneManager>(true);
+
+            // The storages are searched only when the workplace transfer returns false; whether
+            // either source succeeded is discarded.
+            _ = this.TransferFromWorkplace(targetInventoryManager, aiManager.Workplace) ||
+                this.TransferFromStorages(targetInventoryManager, sceneController);
+
+            return DefaultResult;
+        }
+
+        private bool TransferFromWorkplace(IInventoryObjectManager p_characterInventory, IWorkplaceBuilingManager p_workplaceManager)
+        {
+            if (p_workplaceManager is not IBuildingChestable chestableManager)
+            {
+                return false;
+            }
+
+            // A null result means the chest holds no fertiliser, so the step falls through to the
+            // storages.
+            var chestItems = ItemsUtility.GetItemOfTypeFromWorkplace<FertilizerItem>(p_workplaceManager);
+
+            if (chestItems == null)
+            {
+                return false;
+            }
+
+            // Takes out the item found in the chest by its ID and adds one only after removal
+            // succeeded; a failed add does not restore it.
+            return chestableManager.Chest.Inventory.Remove(chestItems.Item.ID, string.Empty, 1) &&
+                   p_characterInventory.Add(chestItems.Item.ID, string.Empty, 1);
+        }
+
+        private bool TransferFromStorages(IInventoryObjectManager p_characterInventory, IStorageSceneManager p_storagesManager)
+        {
+            var chestItems = ItemsUtility.GetItemOfTypeFromStorages<FertilizerItem>(p_storagesManager);
+
+            if (chestItems == null)
+            {
+                return false;
+            }
+
+            // This path removes and adds by item reference rather than by ID, moving one unit.
+            return p_storagesManager.Remove(chestItems.Item, 1) &&
+                   p_characterInventory.Add(chestItems.Item, 1);
+        }
+    }
+}
