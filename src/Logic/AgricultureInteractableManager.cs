@@ -9,7 +9,6 @@ using ElleLia.Core.Detection.Data;
 using ElleLia.Core.Detection.Logic;
 using ElleLia.Core.Save.Data;
 using ElleLia.Core.Save.Logic;
-using ElleLia.Helpers;
 using ElleLia.VF.Agriculture.Data;
 using ElleLia.VF.Construction.Logic;
 using ElleLia.VF.Interaction.Data;

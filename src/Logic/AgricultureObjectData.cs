@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using ElleLia.Core.Animator.Data;
 using ElleLia.Core.Architecture.Data;
-using ElleLia.VF.Items.Inventory.Data;
 using ElleLia.VF.Items.Inventory.Equipment.Data;
 using UnityEngine.VFX;
 

@@ -2,7 +2,6 @@ using System;
 using ElleLia.Core.Animator.Logic;
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Architecture.Logic;
-using ElleLia.Helpers;
 using ElleLia.Utility;
 using ElleLia.VF.Agriculture.Data;
 using ElleLia.VF.Construction.Data;

@@ -85,7 +85,7 @@ namespace ElleLia.VF.Agriculture.Logic {
         /// ignored.
         /// </summary>
         private void ConstrutionRemovedHandler(Construction.Logic.IConstruction p_construction) {
-            if (p_construction.State != Construction.Logic.ConstructionState.BUILD) {
+            if (p_construction.State != Construction.Logic.ConstructionState.Built) {
                 return;
             }
 
@@ -100,11 +100,11 @@ namespace ElleLia.VF.Agriculture.Logic {
         }
 
         /// <summary>
-        /// Unbuilt constructions are watched until they reach BUILD, then unsubscribed so they are
+        /// Unbuilt constructions are watched until they reach Built, then unsubscribed so they are
         /// handled once.
         /// </summary>
         private void ConstructionAddedHandler(Construction.Logic.IConstruction p_construction) {
-            if (p_construction.State == Construction.Logic.ConstructionState.BUILD) {
+            if (p_construction.State == Construction.Logic.ConstructionState.Built) {
                 ConstructionBuildHandler(p_construction);
                 return;
             }
@@ -122,7 +122,7 @@ namespace ElleLia.VF.Agriculture.Logic {
         }
 
         private void ConstructionStateChangedHandler(Construction.Logic.IConstruction p_construction) {
-            if (p_construction.State == Construction.Logic.ConstructionState.BUILD) {
+            if (p_construction.State == Construction.Logic.ConstructionState.Built) {
                 p_construction.OnStateChanged -= ConstructionStateChangedHandler;
 
                 ConstructionBuildHandler(p_construction);
@@ -227,7 +227,7 @@ namespace ElleLia.VF.Agriculture.Logic {
                 case AgricultureGrowthController _:
                     p_fieldsInformation.GrowthAmount++;
                     break;
-                case SpoiledFieldQuestNode _:
+                case AgricultureSpoiledController _:
                     p_fieldsInformation.SpoiledAmount++;
                     break;
             }

@@ -3,11 +3,9 @@ using ElleLia.Core.Architecture.Logic;
 using ElleLia.Core.Save.Logic;
 using ElleLia.VF.Agriculture.Data;
 using ElleLia.VF.Construction.Logic;
-using ElleLia.VF.Detection.Logic;
 using ElleLia.VF.Items.Data;
 using ElleLia.VF.Items.Inventory.Equipment.Data;
 using ElleLia.VF.Items.Inventory.Equipment.Logic;
-using ElleLia.VF.Save.Data;
 using ElleLia.VF.Settlement.Data;
 using System;
 

@@ -1,5 +1,4 @@
 using ElleLia.Core.Architecture.Data;
-using ElleLia.Core.Quests.Data;
 using ElleLia.Core.Quests.Logic;
 using ElleLia.Core.Save.Logic;
 using ElleLia.VF.Agriculture.Data;

@@ -109,7 +109,7 @@ namespace ElleLia.VF.Agriculture.Logic
 
         private void ControllerExecutedHandler(IAgricultureStageController p_controller, IObjectContainer p_objectContainer, bool p_result)
         {
-            p_controller.OnExecuted += ControllerExecutedHandler;
+            p_controller.OnExecuted -= ControllerExecutedHandler;
             // Each executed report adds one, whatever the value of p_result.
             _counter++;
             PublishOnUpdate();

@@ -1,6 +1,5 @@
 using System;
 using ElleLia.Core.Architecture.Data;
-using ElleLia.Core.UI.Buttons.Logic;
 using ElleLia.Core.UI.Controllers;
 using ElleLia.Core.UI.Data;
 using ElleLia.Core.UI.Logic;
@@ -332,7 +331,8 @@ namespace ElleLia.VF.Agriculture.Presentation
 
         private int GetSeedsItemsAmount(SeedItemSchemeSO p_itemScheme)
         {
-            return 0;
+            IInventoryObjectManager inventory = _farmshedObjectManager.Chest.Container.GetElement<IInventoryObjectManager>();
+            return (_storagesManager.GetStack(p_itemScheme)?.Amount ?? 0) + inventory.GetItemAmount(p_itemScheme);
         }
 
         #endregion

@@ -1,4 +1,3 @@
-using ElleLia.VF.Agriculture.ObjectData;
 using ElleLia.VF.Construction.Presentation;
 using ElleLia.Core.Architecture.Data;
 using ElleLia.VF.Items.Data;

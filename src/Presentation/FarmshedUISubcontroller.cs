@@ -1,7 +1,6 @@
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.UI.Data;
 using ElleLia.Core.UI.Logic;
-using ElleLia.Core.Utilities;
 using ElleLia.VF.Interaction.Data;
 using ElleLia.VF.Interaction.Logic;
 using ElleLia.VF.Interaction.Presentation;

@@ -1,0 +1,7 @@
+namespace ElleLia.Core.Animator.Data
+{
+    public class AnimationPlayConfiguration
+    {
+        public PlaySetMode PlaySetMode { get; set; }
+    }
+}

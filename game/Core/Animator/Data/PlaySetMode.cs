@@ -1,0 +1,7 @@
+namespace ElleLia.Core.Animator.Data
+{
+    public enum PlaySetMode
+    {
+        OverwriteCurrent = 0,
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace ElleLia.Core.Detection.Data
+{
+    public interface IDetectable
+    {
+        Transform DetectableTransform { get; }
+    }
+}

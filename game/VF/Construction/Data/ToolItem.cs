@@ -1,0 +1,49 @@
+using System;
+using ElleLia.Core.Architecture.Data;
+using ElleLia.Core.Save.Logic;
+using ElleLia.Core.Statistics.Data;
+using ElleLia.VF.Items.Data;
+using ElleLia.VF.Items.Inventory.Equipment.Data;
+using UnityEngine;
+
+namespace ElleLia.VF.Construction.Data
+{
+    public class ToolItem : Item, IEquippableItem
+    {
+        private const uint DurabilitySaveKey = 0;
+
+        private readonly ToolData _data;
+
+        public ToolItem(UlongID p_id, Guid p_guid, ToolData p_data) : base(p_id, p_guid, p_data)
+        {
+            _data = p_data;
+            Durability = p_data.MaxDurability;
+            StatModifiers = ItemsUtils.CopyStatModifiers(p_data.StatModifiers);
+        }
+
+        public ToolData.Tier Tier => _data.ToolTier;
+
+        public float Durability { get; private set; }
+
+        public Item Item => this;
+
+        public EquippableItemData EquippableData => _data.EquippableData;
+
+        public StatModifiersReference[] StatModifiers { get; }
+
+        public void TakeDurability(int p_amount)
+        {
+            Durability = Mathf.Max(0f, Durability - p_amount);
+        }
+
+        protected override void OnSave(ISaveRegisterController p_register)
+        {
+            p_register.SetValue(DurabilitySaveKey, Durability);
+        }
+
+        protected override void OnLoad(ILoadRegisterController p_register)
+        {
+            Durability = Mathf.Clamp(p_register.GetValue<float>(DurabilitySaveKey), 0f, _data.MaxDurability);
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using ElleLia.VF.Items.Data;
+using UnityEngine;
+
+namespace ElleLia.VF.Construction.Presentation
+{
+    /// <summary>
+    /// One entry of the construction radial menu.
+    /// </summary>
+    public interface IConstructionUIElement
+    {
+        string Name { get; }
+        Sprite Icon { get; }
+        string Description { get; }
+        bool HasDescription { get; }
+        string GUID { get; }
+        ItemStack ItemStack { get; }
+        ConstructionMenuBlockerDefinitionSO AvailabilityBlockerDefinition { get; }
+    }
+}

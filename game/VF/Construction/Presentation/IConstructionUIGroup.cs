@@ -1,0 +1,8 @@
+namespace ElleLia.VF.Construction.Presentation
+{
+    public interface IConstructionUIGroup
+    {
+        IConstructionUIElement[] Elements { get; }
+        string GUID { get; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace ElleLia.VF.Settlement.Data
+{
+    [Flags]
+    public enum SettlerFlags
+    {
+        None = 0,
+        IsSleeping = 1
+    }
+}

@@ -1,0 +1,7 @@
+namespace ElleLia.VF.Settlement.Logic
+{
+    public interface IBuildingGoodsStorageControllable
+    {
+        BuildingGoodsStorageController GoodsStorageController { get; }
+    }
+}

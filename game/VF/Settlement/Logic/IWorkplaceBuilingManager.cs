@@ -1,0 +1,14 @@
+using ElleLia.VF.Settlement.Data;
+using UnityEngine;
+
+namespace ElleLia.VF.Settlement.Logic
+{
+    public interface IWorkplaceBuilingManager : IWorkplaceSettlersControllable
+    {
+        SettlerProfessionDefinitionSO SettlersProfession { get; }
+
+        BuildingConfigSO BuildingConfig { get; }
+
+        Transform Transform { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ElleLia.VF.Settlement.Logic
+{
+    public interface IWorkplaceEfficiencyControllable
+    {
+        WorkplaceEfficiencyController EfficiencyController { get; }
+    }
+}

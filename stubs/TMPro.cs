@@ -1,0 +1,20 @@
+// Stand-in for TextMeshPro (TMPro): only the members the module calls.
+namespace TMPro
+{
+    using UnityEngine;
+
+    public abstract class TMP_Text : MonoBehaviour
+    {
+        [SerializeField] private string _text = string.Empty;
+
+        public string text
+        {
+            get => _text;
+            set => _text = value;
+        }
+    }
+
+    public class TextMeshProUGUI : TMP_Text
+    {
+    }
+}
