@@ -12,7 +12,7 @@ namespace ElleLia.Core.Save.Logic
     /// </summary>
     public class SaveRegister : ISaveRegisterController, ILoadRegisterController
     {
-        private readonly SaveElementsDatabaseSO _database;
+        private SaveElementsDatabaseSO _database;
         private readonly Dictionary<uint, object> _values = new Dictionary<uint, object>();
         private readonly List<(Guid Guid, SaveRegister Register)> _children = new List<(Guid Guid, SaveRegister Register)>();
         private readonly List<(Guid Guid, Action<ISaveRegisterController> Callback)> _saveCallbacks = new List<(Guid Guid, Action<ISaveRegisterController> Callback)>();
@@ -25,7 +25,7 @@ namespace ElleLia.Core.Save.Logic
             Definition = p_definition;
         }
 
-        public SaveRegisterDefinitionSO Definition { get; }
+        public SaveRegisterDefinitionSO Definition { get; private set; }
 
         public void SetValue<T>(uint p_key, T p_value, bool p_copy = false)
         {
@@ -165,6 +165,24 @@ namespace ElleLia.Core.Save.Logic
             foreach (var (_, child) in _children.ToList())
             {
                 child.RunPostLoadedCallbacks();
+            }
+        }
+
+        /// <summary>
+        /// Points the register and its children at the loading project's definitions, matched by guid as a save
+        /// file names them, since a newly started project loads its own instances of the definition assets.
+        /// </summary>
+        internal void Bind(SaveElementsDatabaseSO p_database)
+        {
+            if (Definition != null && _database.RegisterToGuid.TryGetValue(Definition, out var guid))
+            {
+                Definition = p_database.GetDefinition(guid.ToString());
+            }
+
+            _database = p_database;
+            foreach (var (_, child) in _children)
+            {
+                child.Bind(p_database);
             }
         }
 

@@ -51,6 +51,7 @@ namespace ElleLia.VF.Save.Logic
                     continue;
                 }
 
+                register.Bind(SaveElementsDatabase);
                 savable.Load(register);
                 loadedRegisters.Add(register);
             }
@@ -76,6 +77,7 @@ namespace ElleLia.VF.Save.Logic
 
         public void LoadFromRegister(SaveRegister p_register, Action<ILoadRegisterController> p_load)
         {
+            p_register.Bind(SaveElementsDatabase);
             p_load(p_register);
             p_register.RunLoadCallbacks();
             p_register.RunPostLoadedCallbacks();
