@@ -38,8 +38,6 @@ namespace ElleLia.VF.Construction.Presentation
         public event Func<IConstructionUIGroup> OnGetConstructionGroup;
 
         public ConstructionUIDataSO UIData => _uiData;
-        public IReadOnlyList<IConstructionRadialMenuController> RadialMenuControllers => _radialMenuControllers;
-        public IConstructionUIGroup CurrentGroup => _currentGroup;
         public IConstructionUIElement[] ShownElements => _currentGroup?.Elements ?? new IConstructionUIElement[0];
 
         public override void OnStart()

@@ -24,8 +24,6 @@ namespace ElleLia.VF.Interaction.Presentation
                 ?? new IInteractionSubcontroller[0];
         }
 
-        public IReadOnlyList<IInteractionSubcontroller> Subcontrollers => _subcontrollers;
-        public IInteractionSubcontroller ActiveSubcontroller => _activeSubcontroller;
 
         public override void OnStart()
         {

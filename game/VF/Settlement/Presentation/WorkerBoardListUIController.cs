@@ -25,10 +25,6 @@ namespace ElleLia.VF.Settlement.Presentation
 
         public Button ToggleArrow => _toggleArrow;
         public List<SettlerAttributeDefinitionSO> SortAttributeOrder => _sortAttributeOrder;
-        public bool IsContentVisible => _content.activeSelf;
-        public SettlerAttributeDefinitionSO SortAttribute =>
-            _sortAttributeIndex < _sortAttributeOrder.Count ? _sortAttributeOrder[_sortAttributeIndex] : null;
-        public bool IsAscending => _ascending;
 
         public void ToggleContent()
         {
