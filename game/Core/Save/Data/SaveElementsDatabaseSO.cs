@@ -9,7 +9,6 @@ namespace ElleLia.Core.Save.Data
     {
         [SerializeField] private SaveRegisterEntry[] _registers;
 
-        private SaveRegisterEntry[] _indexedRegisters;
         private Dictionary<SaveRegisterDefinitionSO, Guid> _registerToGuid;
         private Dictionary<Guid, SaveRegisterDefinitionSO> _guidToRegister;
 
@@ -40,12 +39,11 @@ namespace ElleLia.Core.Save.Data
 
         private void BuildLookups()
         {
-            if (_registerToGuid != null && _indexedRegisters == _registers)
+            if (_registerToGuid != null)
             {
                 return;
             }
 
-            _indexedRegisters = _registers;
             _registerToGuid = new Dictionary<SaveRegisterDefinitionSO, Guid>();
             _guidToRegister = new Dictionary<Guid, SaveRegisterDefinitionSO>();
 
