@@ -23,10 +23,7 @@ namespace ElleLia.VF.Save.Logic
 
             foreach (var (container, savable) in GetSavables(p_scene))
             {
-                var register = CreateRegister(savable.SaveRegisterID);
-                savable.Save(register);
-                register.RunSaveCallbacks();
-
+                var register = SaveToRegister(savable.SaveRegisterID, savable.Save);
                 if (!data.TryAdd(container.Guid, savable.SaveRegisterID, register))
                 {
                     Debug.LogError($"Object \"{container.GameObject.name}\" shares guid {container.Guid} with another object saving \"{savable.SaveRegisterID}\"; only the first is saved.");
@@ -69,7 +66,7 @@ namespace ElleLia.VF.Save.Logic
 
         public SaveRegister SaveToRegister(string p_registerID, Action<ISaveRegisterController> p_save)
         {
-            var register = CreateRegister(p_registerID);
+            var register = new SaveRegister(SaveElementsDatabase, SaveElementsDatabase.GetDefinition(p_registerID));
             p_save(register);
             register.RunSaveCallbacks();
             return register;
@@ -81,11 +78,6 @@ namespace ElleLia.VF.Save.Logic
             p_load(p_register);
             p_register.RunLoadCallbacks();
             p_register.RunPostLoadedCallbacks();
-        }
-
-        private SaveRegister CreateRegister(string p_registerID)
-        {
-            return new SaveRegister(SaveElementsDatabase, SaveElementsDatabase.GetDefinition(p_registerID));
         }
 
         private static IEnumerable<(ObjectContainer Container, ISavableObjectManager Savable)> GetSavables(ISceneContainer p_scene)
