@@ -59,6 +59,8 @@ namespace Example
         public readonly MaterialSchemeSO Wheat;
         public readonly MaterialSchemeSO Straw;
         public readonly MaterialSchemeSO PlantWaste;
+        public readonly SeedItemSchemeSO BarleySeeds;
+        public readonly MaterialSchemeSO Barley;
 
         public readonly AgricultureEmptyStageDefinitionSO EmptyStage = Asset<AgricultureEmptyStageDefinitionSO>("Empty_Stage");
         public readonly AgricultureFertillizedStageDefinitionSO FertillizedStage = Asset<AgricultureFertillizedStageDefinitionSO>("Fertillized_Stage");
@@ -71,6 +73,7 @@ namespace Example
         public readonly AgricultureGrowingStageConfigSO WheatGrowing;
         public readonly AgricultureGrowthStageConfigSO WheatGrowth;
         public readonly AgricultureSchemeSO WheatScheme;
+        public readonly AgricultureSchemeSO BarleyScheme;
 
         public readonly TutorialNoteSO SeedsRadialNote = Asset<TutorialNoteSO>("Seeds_Radial_Note");
         public readonly AgricultureSceneConfigSO SceneConfig;
@@ -125,6 +128,9 @@ namespace Example
             Wheat = Material("Wheat", 0x00010007u, "wheat");
             Straw = Material("Straw", 0x00010008u, "straw");
             PlantWaste = Material("Plant_Waste", 0x00010009u, "plant_waste");
+            BarleySeeds = Asset<SeedItemSchemeSO>("Barley_Seeds").With("_elementID", (UintID)0x0001000Au)
+                .With("_data", Data(new SeedData(), "barley_seeds", SeedCategory).With("_equippableData", Equippable(PouchSlot)));
+            Barley = Material("Barley", 0x0001000Bu, "barley");
 
             DefaultDecal = new Material { name = "Soil" };
             EmptyStage.With("_elementID", (UintID)0x00020001u).With("_successStage", FertillizedStage);
@@ -161,6 +167,17 @@ namespace Example
                 {
                     Tuple(SowedStage, wheatSown), Tuple(GrowingStage, WheatGrowing), Tuple(GrowthStage, WheatGrowth),
                     Tuple(SpoiledStage, wheatSpoiled)
+                });
+            BarleyScheme = Asset<AgricultureSchemeSO>("Barley_Scheme").With("_elementID", (UintID)0x00030002u)
+                .With("_name", Text("Agriculture", "barley")).With("_icon", new Sprite { name = "Barley_Icon" })
+                .With("_plantScheme", Barley).With("_seedScheme", BarleySeeds).With("_plantSeasons", new[] { Season.Spring })
+                .With("_stagesConfigs", new[]
+                {
+                    Tuple(SowedStage, Asset<AgricultureSownStageConfigSO>("Barley_Sown").With("_decalMaterial", new Material { name = "Barley_Sown" })),
+                    Tuple(GrowingStage, WheatGrowing), Tuple(SpoiledStage, wheatSpoiled),
+                    Tuple(GrowthStage, Asset<AgricultureGrowthStageConfigSO>("Barley_Growth").With("_growthPrefab", new GameObject("Barley_Ripe"))
+                        .With("_cropsReference", Reference(Barley, 3)).With("_additionalLoot", new[] { Reference(Straw, 2) })
+                        .With("_spoilTime", Serialized.New<TimeReference>().With("_days", 1)))
                 });
 
             SceneConfig = Asset<AgricultureSceneConfigSO>("Agriculture_Scene_Config")
@@ -203,10 +220,10 @@ namespace Example
             InteractionConfig = Asset<InteractionSceneConfigSO>("Interaction_Scene_Config").With("_interactionAnimDefinition", UseToolAnimation);
 
             ItemsDatabase = Asset<ItemsDatabaseSO>("Items_Database")
-                .With("Elements", new ItemSchemeSO[] { Hoe, IronHoe, Shovel, Bag, Fertilizer, WheatSeeds, Wheat, Straw, PlantWaste });
+                .With("Elements", new ItemSchemeSO[] { Hoe, IronHoe, Shovel, Bag, Fertilizer, WheatSeeds, Wheat, Straw, PlantWaste, BarleySeeds, Barley });
             StagesDatabase = Asset<AgricultureStagesDatabaseSO>("Agriculture_Stage_Database")
                 .With("Elements", new AgricultureStageDefinitionSO[] { EmptyStage, FertillizedStage, PloughedStage, SowedStage, GrowingStage, GrowthStage, SpoiledStage });
-            SchemesDatabase = Asset<AgricultureSchemesDatabaseSO>("Agriculture_Schemes_Database").With("Elements", new[] { WheatScheme });
+            SchemesDatabase = Asset<AgricultureSchemesDatabaseSO>("Agriculture_Schemes_Database").With("Elements", new[] { WheatScheme, BarleyScheme });
             InteractionsDatabase = Asset<InteractionsDatabaseSO>("Interactions_Database").With("Elements", new[]
             {
                 Interaction("Field_Interaction", FieldInteractionID, "work_field"),
@@ -248,8 +265,9 @@ namespace Example
         {
             AddTable("Items", ("hoes", "Hoes"), ("shovels", "Shovels"), ("bags", "Bags"), ("fertilizers", "Fertilizers"),
                 ("seeds", "Seeds"), ("crops", "Crops"), ("hoe", "Hoe"), ("iron_hoe", "Iron hoe"), ("shovel", "Shovel"), ("bag", "Seed bag"),
-                ("fertilizer", "Compost"), ("wheat_seeds", "Wheat seeds"), ("wheat", "Wheat"), ("straw", "Straw"), ("plant_waste", "Plant waste"));
-            AddTable("Agriculture", ("wheat", "Wheat"), ("equip_fertilizer", "Pick a fertilizer first"),
+                ("fertilizer", "Compost"), ("wheat_seeds", "Wheat seeds"), ("wheat", "Wheat"), ("straw", "Straw"), ("plant_waste", "Plant waste"),
+                ("barley_seeds", "Barley seeds"), ("barley", "Barley"));
+            AddTable("Agriculture", ("wheat", "Wheat"), ("barley", "Barley"), ("equip_fertilizer", "Pick a fertilizer first"),
                 ("select_fertilizer", "Select fertilizer"), ("select_seeds", "Select seeds"), ("requires_shovel", "Requires"),
                 ("requires_hoe", "Requires"), ("requires_bag", "Requires"), ("plate", "Farm board"));
             AddTable("Interactions", ("agriculture_fertilize", "Fertilize"), ("agriculture_plough", "Plough"), ("agriculture_sow", "Sow"),

@@ -147,6 +147,9 @@ namespace Tests
             Assert.Equal(3, inventory.GetItemAmount(assets.Wheat));
             Assert.Equal(2, inventory.GetItemAmount(assets.Straw));
             Assert.Equal(assets.FertillizedStage, Stage(scene));
+            scene.Give(scene.Player, assets.BarleySeeds);
+            Assert.True(Use(scene, assets.Shovel, assets.Fertilizer) && Use(scene, assets.Hoe) && Use(scene, assets.Bag, assets.BarleySeeds));
+            Assert.Equal("Barley_Sown", field.GetController<AgricultureSowedController>().References.DecalProjector.material.name);
         }
 
         [Fact]

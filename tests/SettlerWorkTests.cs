@@ -102,7 +102,7 @@ namespace Tests
             Run(Make<InstructionFarmshedGetFieldToPlough>(), Make<InstructionFarmshedExecuteFieldStage>(Assets.HoeCategory), Make<InstructionFarmshedUnassignSettler>(),
                 Make<InstructionFarmshedGetFieldToSow>(), Make<InstructionFarmshedGetSeedsFromStorages>(), Make<InstructionFarmshedExecuteFieldStage>(Assets.BagCategory),
                 Make<InstructionFarmshedCompleteOrder>());
-            _scene.RunClock(180);
+            _scene.RunClock(140);
             Run(Make<InstructionFarmshedSetHarvestSettler>(), Make<InstructionFarmshedGetFieldToHarvest>(), Make<InstructionFarmshedHarvestField>(Assets.HoeCategory),
                 Make<InstructionFarmshedTransferCollectedItemsToWorkplace>());
 
@@ -123,8 +123,10 @@ namespace Tests
             var other = _scene.CreateSettler("Other", new Vector3(6, 0, 4));
             var otherAi = new ExampleSettlerAi(other);
             Hire(other);
+            PlayerWorks(_scene.Fields[0], p_stagesDone);
             PlayerWorks(_scene.Fields[1], p_stagesDone);
             Orders.AddOrder(Assets.WheatScheme);
+            Orders.Orders[0].AssignField(_scene.Field(1));
 
             _ai.Run((Instruction)Create(_ai, p_step));
             otherAi.Run((Instruction)Create(otherAi, p_step));
@@ -159,6 +161,7 @@ namespace Tests
                 Make<InstructionFarmshedTransferCollectedItemsToWorkplace>());
 
             Assert.Equal((far, null), (_ai.Field, Fields.ClearSettler));
+            Assert.Null(_scene.Field(1).CurrentScheme);
             Assert.Equal((Assets.FertillizedStage, Assets.FertillizedStage), (Stage(1), _scene.Element<AgricultureInteractableManager>(far).CurrentController.Definition));
             Assert.Equal((4, 4, 98f), (Amount(_scene.Chest, Assets.Wheat), Amount(_scene.Chest, Assets.PlantWaste), Durability(Assets.Shovel)));
         }

@@ -402,6 +402,7 @@ namespace ElleLia.VF.Agriculture.Logic
 
             _currentController.OnExecuted -= ResultControllerHandler;
             ChangeController(p_result);
+            RecalculateControllersGrowMultiplier();
 
             // Only non-player instigators award experience; a null container awards nothing.
             if (p_objectContainer is { IsPlayer: false })

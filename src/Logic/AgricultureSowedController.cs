@@ -40,13 +40,8 @@ namespace ElleLia.VF.Agriculture.Logic
 
         protected override void OnExecute()
         {
-            // The sown config and decal are resolved once, on the first execute after a scheme is
-            // cached, and kept until this controller is reused.
-            if (_sownConfig == null)
-            {
-                _sownConfig = (AgricultureSownStageConfigSO)_cacheScheme.GetStageConfig(Definition);
-                _cacheDecalMat = _sownConfig.DecalMaterial;
-            }
+            _sownConfig = (AgricultureSownStageConfigSO)_cacheScheme.GetStageConfig(Definition);
+            _cacheDecalMat = _sownConfig.DecalMaterial;
 
             if (_cacheDecalMat != null)
             {

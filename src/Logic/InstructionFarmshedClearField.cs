@@ -50,6 +50,7 @@ namespace ElleLia.VF.Agriculture.Logic
                 ToolItem bestTool = farmshed.ToolsController.GetBestTool(_requiredToolCategory, toolDurabilityReduction);
 
                 spoiledController.Interact(container, null, bestTool);
+                fieldManager.SetCurrentScheme(null);
             }
 
             // Checked even when the field was not found, so the claim is still released once

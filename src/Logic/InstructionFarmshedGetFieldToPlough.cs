@@ -38,9 +38,7 @@ namespace ElleLia.VF.Agriculture.Logic
 
             var field = farmshedManager.FieldsController.GetClosestField(characterPosition, (p_field) =>
             {
-                // A field with no order also passes here because the null-conditional yields null,
-                // which is why the order is checked again below.
-                return p_field.CurrentController is AgriculturePloughedController && farmshedManager.OrdersController.GetOrderOrDefault(p_field)?.Settler == null;
+                return p_field.CurrentController is AgriculturePloughedController && farmshedManager.OrdersController.GetOrderOrDefault(p_field) is { Settler: null };
             });
 
             if (field == null)

@@ -38,9 +38,7 @@ namespace ElleLia.VF.Agriculture.Logic
 
             var field = farmshedManager.FieldsController.GetClosestField(characterPosition, (p_field) =>
             {
-                // As with ploughing, a field without any order passes this filter and is then
-                // dropped by the null check below.
-                return p_field.CurrentController is AgricultureSowedController && farmshedManager.OrdersController.GetOrderOrDefault(p_field)?.Settler == null;
+                return p_field.CurrentController is AgricultureSowedController && farmshedManager.OrdersController.GetOrderOrDefault(p_field) is { Settler: null };
             });
 
             if (field == null)
