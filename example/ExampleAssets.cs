@@ -3,6 +3,7 @@ using System.Linq;
 using ElleLia.Core.Animator.Data;
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Input.Data;
+using ElleLia.Core.Quests.Logic;
 using ElleLia.Core.Save.Data;
 using ElleLia.VF.Agriculture.Data;
 using ElleLia.VF.Agriculture.Logic;
@@ -110,6 +111,7 @@ namespace Example
         public readonly InteractionUISchemeSO PromptScheme;
         public readonly ConstructionUISchemeSO ConstructionMenuScheme;
         public readonly HarvestCropsAchievementSchemeSO HarvestAchievement;
+        public readonly QuestNode[] Quests;
 
         public ExampleAssets()
         {
@@ -257,6 +259,11 @@ namespace Example
                 .With("_radialMenuControllers", new List<IConstructionRadialMenuController> { new AgricultureUIBlueprintController() });
             HarvestAchievement = Asset<HarvestCropsAchievementSchemeSO>("Harvest_Wheat_Achievement")
                 .With("_cropsToCollect", 3).With("_cropsToHarvest", new[] { WheatGrowth });
+            Quests = new QuestNode[]
+            {
+                Asset<PloughFieldQuestNode>("Plough_Field_Quest"), Asset<SowFieldQuestNode>("Sow_Wheat_Quest").With("_scheme", WheatScheme),
+                Asset<HarvestFieldQuestNode>("Harvest_Wheat_Quest").With("_scheme", WheatScheme), Asset<SpoiledFieldQuestNode>("Clear_Spoiled_Field_Quest")
+            };
         }
 
         public Material DefaultDecal { get; }

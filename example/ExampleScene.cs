@@ -157,6 +157,23 @@ namespace Example
             Element<IEquipmentPlayerManager>(Player).Equip(stack);
         }
 
+        /// <summary>
+        /// Loads the saved scene's data into this one. Fields the player built come back as the game spawns them
+        /// for a loaded save: placing, until their register is loaded and their construction placed.
+        /// </summary>
+        public GameObject[] Load(ExampleScene p_saved, params (string Name, GameObject Field)[] p_fields)
+        {
+            var data = p_saved.Project.GetElement<SaveProjectManager>().Save(p_saved.Scene);
+            var fields = p_fields.Select(p_field => CreateField(p_field.Name, p_field.Field.transform.position, ConstructionState.Placing)).ToArray();
+            Project.GetElement<SaveProjectManager>().Load(Scene, data);
+            foreach (var field in fields)
+            {
+                Element<Construction>(field).State = ConstructionState.Placed;
+            }
+
+            return fields;
+        }
+
         public GameObject CreateField(string p_name, Vector3 p_position, ConstructionState p_state)
         {
             return Create(p_name, p_position, p_field =>

@@ -61,7 +61,14 @@ namespace Example
                     ("Action Text", typeof(TextMeshProUGUI)))
             });
 
-            return new[] { board, prompt, Panel(canvas, "Construction_Menu", p_assets.ConstructionMenuScheme) };
+            var menu = Panel(canvas, "Construction_Menu", p_assets.ConstructionMenuScheme);
+            var elements = List<Button>(menu.transform, "Elements");
+            var row = elements.GetComponentInChildren<Button>(true).transform;
+            Make(typeof(Image), "Icon", row);
+            Make(typeof(TextMeshProUGUI), "Label", row);
+            menu.With("_panelElements", new[] { elements });
+
+            return new[] { board, prompt, menu };
         }
 
         public static TooltipReferences[] Tooltips()

@@ -110,7 +110,7 @@ namespace Tests
             farmshed.OrdersController.AddOrder(assets.WheatScheme);
 
             var loaded = new ExampleScene();
-            var fields = Load(scene, loaded, ("Field_4", sown), ("Field_5", growing));
+            var fields = loaded.Load(scene, ("Field_4", sown), ("Field_5", growing));
 
             var growingField = loaded.Element<AgricultureInteractableManager>(fields[1]);
             Assert.Equal(loaded.Assets.GrowingStage, growingField.CurrentController.Definition);
@@ -145,7 +145,7 @@ namespace Tests
             try
             {
                 var loaded = new ExampleScene(assets);
-                var manager = loaded.Element<AgricultureInteractableManager>(Load(scene, loaded, ("Field_4", field)).Single());
+                var manager = loaded.Element<AgricultureInteractableManager>(loaded.Load(scene, ("Field_4", field)).Single());
                 Assert.Equal(assets.FertillizedStage, manager.CurrentController.Definition);
                 Assert.Null(manager.CurrentScheme);
             }
@@ -183,23 +183,6 @@ namespace Tests
             achievement.Initialize();
             achievement.AttachEvents();
             return achievement;
-        }
-
-        /// <summary>
-        /// Fields the player built come back as the game spawns them for a loaded save: placing, until their
-        /// register is loaded and their construction placed.
-        /// </summary>
-        private static GameObject[] Load(ExampleScene p_saved, ExampleScene p_loaded, params (string Name, GameObject Field)[] p_fields)
-        {
-            var data = p_saved.Project.GetElement<SaveProjectManager>().Save(p_saved.Scene);
-            var fields = p_fields.Select(p_field => p_loaded.CreateField(p_field.Name, p_field.Field.transform.position, ConstructionState.Placing)).ToArray();
-            p_loaded.Project.GetElement<SaveProjectManager>().Load(p_loaded.Scene, data);
-            foreach (var field in fields)
-            {
-                p_loaded.Element<Construction>(field).State = ConstructionState.Placed;
-            }
-
-            return fields;
         }
     }
 }
