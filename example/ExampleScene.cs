@@ -119,7 +119,7 @@ namespace Example
         public bool Interact(GameObject p_target)
         {
             var interactable = Element<IInteractableObjectManager>(p_target);
-            var started = Element<IInteractionPlayerManager>(Player).Interact(interactable, new RaycastHit { point = p_target.transform.position });
+            var started = Element<IInteractionPlayerManager>(Player).Interact(interactable, new RaycastHit());
             var animator = Element<AnimatorObjectManager>(Player);
             if (animator.CurrentAction != null)
             {
@@ -133,7 +133,7 @@ namespace Example
 
         public void Select(GameObject p_target)
         {
-            Element<IInteractionPlayerManager>(Player).Select(Element<IInteractableObjectManager>(p_target), new RaycastHit { point = p_target.transform.position });
+            Element<IInteractionPlayerManager>(Player).Select(Element<IInteractableObjectManager>(p_target), new RaycastHit());
         }
 
         public void RunClock(int p_minutes)

@@ -8,19 +8,11 @@ namespace GameCreator.Runtime.Common
     public class Args
     {
         public Args(GameObject p_self)
-            : this(p_self, null)
-        {
-        }
-
-        public Args(GameObject p_self, GameObject p_target)
         {
             Self = p_self;
-            Target = p_target;
         }
 
         public GameObject Self { get; }
-
-        public GameObject Target { get; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -28,10 +20,7 @@ namespace GameCreator.Runtime.Common
     {
         public TitleAttribute(string p_title)
         {
-            Title = p_title;
         }
-
-        public string Title { get; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -39,10 +28,7 @@ namespace GameCreator.Runtime.Common
     {
         public CategoryAttribute(string p_category)
         {
-            Category = p_category;
         }
-
-        public string Category { get; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -50,13 +36,7 @@ namespace GameCreator.Runtime.Common
     {
         public ImageAttribute(Type p_iconType, ColorTheme.Type p_color)
         {
-            IconType = p_iconType;
-            Color = p_color;
         }
-
-        public Type IconType { get; }
-
-        public ColorTheme.Type Color { get; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -64,10 +44,7 @@ namespace GameCreator.Runtime.Common
     {
         public VersionAttribute(int p_x, int p_y, int p_z)
         {
-            Version = new Version(p_x, p_y, p_z);
         }
-
-        public Version Version { get; }
     }
 
     public class IconVector3
@@ -161,10 +138,6 @@ namespace GameCreator.Runtime.Common
     public class PropertySetBool
     {
         [SerializeReference] private SetSource<bool> _source;
-
-        public PropertySetBool()
-        {
-        }
 
         public PropertySetBool(SetSource<bool> p_source)
         {
@@ -335,19 +308,16 @@ namespace GameCreator.Runtime.Variables
     [Serializable]
     public class SetNumberGlobalName : GlobalNameSource<double>
     {
-        public static PropertySetNumber Create => new PropertySetNumber(new SetNumberGlobalName());
     }
 
     [Serializable]
     public class SetGameObjectGlobalName : GlobalNameSource<GameObject>
     {
-        public static PropertySetGameObject Create => new PropertySetGameObject(new SetGameObjectGlobalName());
     }
 
     [Serializable]
     public class GetGameObjectGlobalName : GlobalNameSource<GameObject>
     {
-        public static PropertyGetGameObject Create => new PropertyGetGameObject(new GetGameObjectGlobalName());
     }
 }
 
@@ -383,8 +353,6 @@ namespace GameCreator.Runtime.VisualScripting
 
     public abstract class Condition : TPolymorphicItem<Condition>
     {
-        public override string Title => Summary;
-
         protected virtual string Summary => GetType().Name;
 
         public bool Check(Args p_args)

@@ -138,8 +138,10 @@ namespace Tests
             Assert.False(board.PanelElements[9].GetReference<TextMeshProUGUI>("Empty_List_Text").enabled);
 
             Assert.Equal(3, board.PanelElements[10].RuntimeElements.Count);
+            Input.mousePosition = new Vector3(4, 2, 0);
             board.PanelElements[10].RuntimeElements[0].GetComponent<WorkplaceBoardMissingToolReferences>().OnPointerEnter(new PointerEventData());
             Assert.True(tooltip.IsVisible);
+            Assert.Equal(new Vector3(4, 2, 0), tooltip.TooltipReferences.transform.position);
             Assert.Equal("Missing tool: Shovels", tooltip.TooltipReferences.Texts["Text"].text);
 
             var navigation = board.PanelElements[3];

@@ -31,7 +31,7 @@ namespace Tests
         {
             var scene = new ExampleScene();
             var assets = scene.Assets;
-            var modifiers = new[] { Serialized.New<StatModifiersReference>().With("_stat", "Speed").With("_value", 0.1f) };
+            var modifiers = new[] { Serialized.New<StatModifiersReference>() };
             ((SeedData)assets.WheatSeeds.Data).EquippableData.With("_statModifiers", modifiers);
             var database = scene.Project.Databases.GetElement<ItemsDatabaseSO>();
             Item Create(ItemSchemeSO p_scheme) => database.CreateEntityInstance(scene.Scene, new UlongID(p_scheme.ElementID.Value), "", true);

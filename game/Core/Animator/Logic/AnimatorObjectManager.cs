@@ -21,12 +21,9 @@ namespace ElleLia.Core.Animator.Logic
 
         public AnimationActionSO CurrentAction { get; private set; }
 
-        public AnimationPlayConfiguration CurrentConfiguration { get; private set; }
-
         public void Play(AnimationActionSO p_action, AnimationPlayConfiguration p_configuration)
         {
             CurrentAction = p_action;
-            CurrentConfiguration = p_configuration;
         }
 
         public void RaiseAnimationEvent(string p_eventName)
@@ -40,7 +37,6 @@ namespace ElleLia.Core.Animator.Logic
         public void EndAnimation(string p_animation)
         {
             CurrentAction = null;
-            CurrentConfiguration = null;
             OnAnimationEnded?.Invoke(p_animation);
         }
     }

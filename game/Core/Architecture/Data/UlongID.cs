@@ -4,7 +4,7 @@ using UnityEngine;
 namespace ElleLia.Core.Architecture.Data
 {
     /// <summary>
-    /// An entity ID: Uint1 is the ID of the database element it comes from, Uint2 tells entities of one
+    /// An entity ID: Uint1 is the ID of the database element it comes from, the second part tells entities of one
     /// element apart.
     /// </summary>
     [Serializable]
@@ -20,18 +20,6 @@ namespace ElleLia.Core.Architecture.Data
         }
 
         public uint Uint1 => _uint1;
-
-        public uint Uint2 => _uint2;
-
-        public static bool operator ==(UlongID p_a, UlongID p_b)
-        {
-            return p_a.Equals(p_b);
-        }
-
-        public static bool operator !=(UlongID p_a, UlongID p_b)
-        {
-            return !p_a.Equals(p_b);
-        }
 
         public bool Equals(UlongID p_other)
         {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using ElleLia.Core.Architecture.Data;
 using Zenject;
 
@@ -27,11 +26,6 @@ namespace ElleLia.Core.Architecture.Logic
         public T ResolveFromZenject<T>()
         {
             return DiContainer.Resolve<T>();
-        }
-
-        public IEnumerable<T> GetObjectElements<T>() where T : class
-        {
-            return _objects.SelectMany(p_object => p_object.GetElements<T>()).ToList();
         }
 
         /// <summary>

@@ -1,9 +1,6 @@
-using UnityEngine;
-
 namespace ElleLia.Core.Detection.Data
 {
     public interface IDetectable
     {
-        Transform DetectableTransform { get; }
     }
 }

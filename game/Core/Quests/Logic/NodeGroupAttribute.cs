@@ -10,9 +10,6 @@ namespace ElleLia.Core.Quests.Logic
     {
         public NodeGroupAttribute(string p_group)
         {
-            Group = p_group;
         }
-
-        public string Group { get; }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 namespace ElleLia.Core.Statistics.Data
 {
@@ -9,10 +8,5 @@ namespace ElleLia.Core.Statistics.Data
     [Serializable]
     public class StatModifiersReference
     {
-        [SerializeField] private string _stat;
-        [SerializeField] private float _value;
-
-        public string Stat => _stat;
-        public float Value => _value;
     }
 }

@@ -71,9 +71,11 @@ namespace ElleLia.Core.UI.Logic
             }
         }
 
+        /// <summary>
+        /// The cursor belongs to the engine, which is not here; nothing shows it.
+        /// </summary>
         protected void SetCursorAvailability(bool p_available)
         {
-            SceneContainer.GetElement<IUiSceneManager>()?.SetCursorAvailability(this, p_available);
         }
     }
 }

@@ -16,7 +16,6 @@ namespace ElleLia.Core.UI.Logic
         private readonly PanelReferences[] _panelReferences;
         private readonly Dictionary<string, TooltipController> _tooltips = new Dictionary<string, TooltipController>();
         private readonly List<PanelController> _panels = new List<PanelController>();
-        private readonly HashSet<PanelController> _cursorRequests = new HashSet<PanelController>();
 
         private bool _panelsCreated;
         private bool _panelsStarted;
@@ -31,9 +30,7 @@ namespace ElleLia.Core.UI.Logic
             }
         }
 
-        public IReadOnlyList<PanelController> Panels => _panels;
         public IReadOnlyDictionary<string, TooltipController> Tooltips => _tooltips;
-        public bool IsCursorAvailable => _cursorRequests.Count > 0;
 
         public void InitializeElement()
         {
@@ -74,18 +71,6 @@ namespace ElleLia.Core.UI.Logic
         {
             CreatePanels();
             return _panels.OfType<T>().FirstOrDefault();
-        }
-
-        public void SetCursorAvailability(PanelController p_panel, bool p_available)
-        {
-            if (p_available)
-            {
-                _cursorRequests.Add(p_panel);
-            }
-            else
-            {
-                _cursorRequests.Remove(p_panel);
-            }
         }
 
         private void CreatePanels()

@@ -1,7 +1,6 @@
 using System;
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Save.Logic;
-using ElleLia.Core.Statistics.Data;
 using ElleLia.VF.Items.Data;
 using ElleLia.VF.Items.Inventory.Equipment.Data;
 using UnityEngine;
@@ -18,18 +17,13 @@ namespace ElleLia.VF.Construction.Data
         {
             _data = p_data;
             Durability = p_data.MaxDurability;
-            StatModifiers = ItemsUtils.CopyStatModifiers(p_data.StatModifiers);
         }
 
         public ToolData.Tier Tier => _data.ToolTier;
 
         public float Durability { get; private set; }
 
-        public Item Item => this;
-
         public EquippableItemData EquippableData => _data.EquippableData;
-
-        public StatModifiersReference[] StatModifiers { get; }
 
         public void TakeDurability(int p_amount)
         {

@@ -10,10 +10,8 @@ namespace ElleLia.VF.Construction.Presentation
     [CreateAssetMenu(menuName = "UI/Construction/Construction UI Group")]
     public class ConstructionUIGroupSO : ScriptableObject, IConstructionUIGroup
     {
-        [SerializeField] private string _guid;
         [SerializeField] private ScriptableObject[] _elements = new ScriptableObject[0];
 
         public IConstructionUIElement[] Elements => _elements.OfType<IConstructionUIElement>().ToArray();
-        public string GUID => _guid;
     }
 }

@@ -16,14 +16,9 @@ namespace ElleLia.VF.Construction.Presentation
         [SerializeField] private Image _icon;
         [SerializeField] private GameObject _builtMark;
 
-        private ConstructionStageElement _element;
-
-        public ConstructionStageElement Element => _element;
-
         public void Initialize(ConstructionStageElement p_element, LargeResourcesDatabaseSO p_largeResources,
             IConstructionSceneManager p_constructionSceneManager)
         {
-            _element = p_element;
             _nameText.text = p_element.Name;
             _icon.sprite = p_element.Icon;
             _builtMark.SetActive(p_element.IsBuilt);
@@ -31,7 +26,6 @@ namespace ElleLia.VF.Construction.Presentation
 
         public void Dispose()
         {
-            _element = null;
         }
     }
 }

@@ -1,4 +1,3 @@
-using ElleLia.VF.Items.Data;
 using UnityEngine;
 
 namespace ElleLia.VF.Construction.Presentation
@@ -10,10 +9,5 @@ namespace ElleLia.VF.Construction.Presentation
     {
         string Name { get; }
         Sprite Icon { get; }
-        string Description { get; }
-        bool HasDescription { get; }
-        string GUID { get; }
-        ItemStack ItemStack { get; }
-        ConstructionMenuBlockerDefinitionSO AvailabilityBlockerDefinition { get; }
     }
 }

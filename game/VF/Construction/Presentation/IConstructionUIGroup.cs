@@ -3,6 +3,5 @@ namespace ElleLia.VF.Construction.Presentation
     public interface IConstructionUIGroup
     {
         IConstructionUIElement[] Elements { get; }
-        string GUID { get; }
     }
 }

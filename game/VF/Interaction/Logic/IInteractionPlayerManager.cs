@@ -13,10 +13,8 @@ namespace ElleLia.VF.Interaction.Logic
         event Action<IInteractableObjectManager> OnDeselect;
 
         Interaction CurrentInteraction { get; }
-        IInteractableObjectManager SelectedInteractable { get; }
 
         bool Interact(IInteractableObjectManager p_target, RaycastHit p_hit, bool p_fromAnimationEvent = false);
         bool Select(IInteractableObjectManager p_target, RaycastHit p_hit);
-        void Deselect();
     }
 }

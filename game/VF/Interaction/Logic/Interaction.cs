@@ -11,14 +11,12 @@ namespace ElleLia.VF.Interaction.Logic
         public Interaction(IInteractionObjectManager p_instigator, IInteractableObjectManager p_interactable)
         {
             Instigator = p_instigator;
-            Interactable = p_interactable;
         }
 
         public event Action OnStartInteraction;
         public event Action<Interaction> OnFinishInteraction;
 
         public IInteractionObjectManager Instigator { get; }
-        public IInteractableObjectManager Interactable { get; }
 
         /// <summary>
         /// Set while the interaction waits for something (the instigator's animation) before it takes effect.

@@ -35,16 +35,6 @@ namespace ElleLia.VF.Items.Data
 
         public string Description => Data.LocalizedDescription?.GetLocalizedString() ?? string.Empty;
 
-        public void Save(ISaveRegisterController p_register)
-        {
-            OnSave(p_register);
-        }
-
-        public void Load(ILoadRegisterController p_register)
-        {
-            OnLoad(p_register);
-        }
-
         protected abstract void OnSave(ISaveRegisterController p_register);
 
         protected abstract void OnLoad(ILoadRegisterController p_register);

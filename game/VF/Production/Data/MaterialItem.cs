@@ -1,6 +1,5 @@
 using System;
 using ElleLia.Core.Architecture.Data;
-using ElleLia.Core.Statistics.Data;
 using ElleLia.VF.Items.Data;
 using ElleLia.VF.Items.Inventory.Equipment.Data;
 
@@ -11,13 +10,8 @@ namespace ElleLia.VF.Production.Data
         protected MaterialItem(UlongID p_id, Guid p_guid, MaterialData p_data) : base(p_id, p_guid, p_data)
         {
             EquippableData = p_data.EquippableData;
-            StatModifiers = ItemsUtils.CopyStatModifiers(EquippableData?.StatModifiers);
         }
 
-        public Item Item => this;
-
         public EquippableItemData EquippableData { get; }
-
-        public StatModifiersReference[] StatModifiers { get; }
     }
 }

@@ -11,8 +11,6 @@ namespace ElleLia.VF.Save.Logic
     {
         private readonly Dictionary<(Guid ObjectGuid, string RegisterID), SaveRegister> _registers = new Dictionary<(Guid ObjectGuid, string RegisterID), SaveRegister>();
 
-        public int Count => _registers.Count;
-
         /// <summary>
         /// The register saved for that object, or null.
         /// </summary>

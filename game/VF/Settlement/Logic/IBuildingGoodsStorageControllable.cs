@@ -2,6 +2,5 @@ namespace ElleLia.VF.Settlement.Logic
 {
     public interface IBuildingGoodsStorageControllable
     {
-        BuildingGoodsStorageController GoodsStorageController { get; }
     }
 }

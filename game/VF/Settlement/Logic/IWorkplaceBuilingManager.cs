@@ -7,8 +7,6 @@ namespace ElleLia.VF.Settlement.Logic
     {
         SettlerProfessionDefinitionSO SettlersProfession { get; }
 
-        BuildingConfigSO BuildingConfig { get; }
-
         Transform Transform { get; }
     }
 }

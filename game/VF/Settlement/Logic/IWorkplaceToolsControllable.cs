@@ -4,8 +4,6 @@ namespace ElleLia.VF.Settlement.Logic
 {
     public interface IWorkplaceToolsControllable
     {
-        WorkplaceToolsController ToolsController { get; }
-
         /// <summary>
         /// The tool categories the workplace needs and has no tool of with at least
         /// <paramref name="p_minDurability"/>.
