@@ -21,7 +21,7 @@ namespace ElleLia.Core.Architecture.Logic
         {
             var guid = string.IsNullOrEmpty(_guid) ? Guid.NewGuid() : Guid.Parse(_guid);
             _container = new ObjectContainer(gameObject, _scene, _isPlayer, guid);
-            _scene.AddObject(_container, _isPlayer);
+            _scene.AddObject(_container);
 
             foreach (var installer in GetComponents<ObjectContainerInstaller>())
             {

@@ -44,10 +44,10 @@ namespace ElleLia.Core.Architecture.Logic
             EnableElements();
         }
 
-        internal void AddObject(ObjectContainer p_object, bool p_isPlayer)
+        internal void AddObject(ObjectContainer p_object)
         {
             _objects.Add(p_object);
-            if (p_isPlayer)
+            if (p_object.IsPlayer)
             {
                 _project.Player = p_object;
             }

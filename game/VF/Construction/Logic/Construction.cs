@@ -21,7 +21,6 @@ namespace ElleLia.VF.Construction.Logic
         private readonly List<Action<ScriptableObject>> _upgradeListeners = new List<Action<ScriptableObject>>();
 
         private ConstructionState _state = ConstructionState.Placing;
-        private bool _startingStateApplied;
 
         public Construction(
             IObjectContainer p_container,
@@ -48,13 +47,6 @@ namespace ElleLia.VF.Construction.Logic
             get => _state;
             set
             {
-                if (value < _state)
-                {
-                    _state = value;
-                    OnStateChanged?.Invoke(this);
-                    return;
-                }
-
                 while (_state < value)
                 {
                     _state++;
@@ -82,13 +74,9 @@ namespace ElleLia.VF.Construction.Logic
 
         public void EnableElement()
         {
-            if (!_startingStateApplied)
+            if (_startingState > _state)
             {
-                _startingStateApplied = true;
-                if (_startingState > _state)
-                {
-                    State = _startingState;
-                }
+                State = _startingState;
             }
 
             Container.Scene.GetElement<IConstructionSceneManager>()?.AddConstruction(this);

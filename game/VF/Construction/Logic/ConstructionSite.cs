@@ -17,8 +17,6 @@ namespace ElleLia.VF.Construction.Logic
         [SerializeField] private FunctionalObject[] _functionalObjects;
         [SerializeField] private ConstructionStageElement[] _upgrades;
 
-        private readonly HashSet<FunctionalObject> _requestedFunctionalObjects = new HashSet<FunctionalObject>();
-
         public IEnumerable<FunctionalObject> FunctionalObjects =>
             (_functionalObjects ?? Array.Empty<FunctionalObject>()).Where(p_functionalObject => p_functionalObject != null);
 
@@ -51,12 +49,9 @@ namespace ElleLia.VF.Construction.Logic
 
         internal void BuildFunctionalObjects()
         {
-            foreach (var functionalObject in FunctionalObjects.ToList())
+            foreach (var functionalObject in FunctionalObjects)
             {
-                if (_requestedFunctionalObjects.Add(functionalObject))
-                {
-                    functionalObject.Build(FunctionalObjectReadyHandler);
-                }
+                functionalObject.Build(FunctionalObjectReadyHandler);
             }
         }
 

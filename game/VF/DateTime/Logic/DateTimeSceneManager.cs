@@ -18,20 +18,13 @@ namespace ElleLia.VF.DateTime.Logic
 
         public DayController Day { get; } = new DayController();
 
-        /// <summary>
-        /// Game minutes passed since the scene started.
-        /// </summary>
-        public ulong TotalMinutes { get; private set; }
-
         public void AddMinutes(byte p_minutes)
         {
-            TotalMinutes += p_minutes;
             Day.AddMinutes(p_minutes);
         }
 
         public void TimeLapse(ulong p_minutes)
         {
-            TotalMinutes += p_minutes;
             OnTimeLapse?.Invoke(p_minutes);
         }
     }

@@ -22,17 +22,15 @@ namespace ElleLia.VF.Interaction.Logic
         /// Set while the interaction waits for something (the instigator's animation) before it takes effect.
         /// </summary>
         public bool IsDelayed { get; set; }
-        public bool IsStarted { get; private set; }
         public bool IsFinished { get; private set; }
 
         public void StartInteraction()
         {
-            if (IsStarted || IsFinished)
+            if (IsFinished)
             {
                 return;
             }
 
-            IsStarted = true;
             OnStartInteraction?.Invoke();
         }
 
@@ -44,7 +42,6 @@ namespace ElleLia.VF.Interaction.Logic
             }
 
             IsFinished = true;
-            IsDelayed = false;
             OnFinishInteraction?.Invoke(this);
         }
     }

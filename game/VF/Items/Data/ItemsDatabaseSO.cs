@@ -18,9 +18,7 @@ namespace ElleLia.VF.Items.Data
         public Item CreateEntityInstance(ISceneContainer p_scene, UlongID p_id, string p_guid, bool p_flag)
         {
             ItemSchemeSO scheme = GetElementByID(p_id.Uint1, true);
-            Guid guid = string.IsNullOrEmpty(p_guid) ? Guid.Empty : Guid.Parse(p_guid);
-
-            return scheme.CreateEntity(p_id, guid);
+            return scheme.CreateEntity(p_id, ItemsUtils.ParseGuid(p_guid));
         }
     }
 }

@@ -21,5 +21,13 @@ namespace ElleLia.VF.Items.Data
 
             return copy;
         }
+
+        /// <summary>
+        /// <see cref="Guid.Empty"/> for a null or empty text.
+        /// </summary>
+        public static Guid ParseGuid(string p_guid)
+        {
+            return string.IsNullOrEmpty(p_guid) ? Guid.Empty : Guid.Parse(p_guid);
+        }
     }
 }

@@ -30,7 +30,6 @@ namespace ElleLia.VF.Settlement.Logic
             }
 
             return inventory.Stacks
-                .Where(p_stack => p_stack.Amount > 0)
                 .Select(p_stack => p_stack.Item)
                 .OfType<ToolItem>()
                 .Where(p_tool => p_tool.ItemCategory == p_category && p_tool.Durability >= p_minDurability)

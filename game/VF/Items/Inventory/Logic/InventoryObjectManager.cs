@@ -142,12 +142,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
         /// <exception cref="FormatException">The text is neither empty nor a guid.</exception>
         internal static string GetGuidKey(string p_guid)
         {
-            return GetGuidKey(ParseGuid(p_guid));
-        }
-
-        private static Guid ParseGuid(string p_guid)
-        {
-            return string.IsNullOrEmpty(p_guid) ? Guid.Empty : Guid.Parse(p_guid);
+            return GetGuidKey(ItemsUtils.ParseGuid(p_guid));
         }
 
         private ItemStack FindStack(UlongID p_id, string p_guidKey)
@@ -160,7 +155,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
 
         private bool AddToStack(UlongID p_id, ItemSchemeSO p_scheme, string p_guid, int p_amount)
         {
-            Guid guid = ParseGuid(p_guid);
+            Guid guid = ItemsUtils.ParseGuid(p_guid);
 
             return AddToStack(p_id, GetGuidKey(guid), p_scheme.Data, () => p_scheme.CreateEntity(p_id, guid), p_amount);
         }

@@ -46,9 +46,9 @@ namespace ElleLia.VF.Items.Inventory.Logic
         {
             foreach (IInventoryObjectManager storage in _storages)
             {
-                if (storage.HasItem(p_scheme, p_guid, p_amount))
+                if (storage.Remove(p_scheme, p_guid, p_amount))
                 {
-                    return storage.Remove(p_scheme, p_guid, p_amount);
+                    return true;
                 }
             }
 
@@ -59,10 +59,9 @@ namespace ElleLia.VF.Items.Inventory.Logic
         {
             foreach (IInventoryObjectManager storage in _storages)
             {
-                ItemStack stack = storage.GetStack(p_item);
-                if (stack != null && stack.Amount >= p_amount)
+                if (storage.Remove(p_item, p_amount))
                 {
-                    return storage.Remove(p_item, p_amount);
+                    return true;
                 }
             }
 
