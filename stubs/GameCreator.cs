@@ -104,79 +104,66 @@ namespace GameCreator.Runtime.Common
         }
     }
 
+    /// <summary>
+    /// A property an instruction writes its result to, through the source set in the inspector.
+    /// </summary>
     [Serializable]
-    public class PropertySetGameObject
+    public abstract class PropertySet<TValue>
     {
-        [SerializeReference] private SetSource<GameObject> _source;
+        [SerializeReference] private SetSource<TValue> _source;
 
-        public PropertySetGameObject()
-        {
-        }
-
-        public PropertySetGameObject(SetSource<GameObject> p_source)
+        protected PropertySet(SetSource<TValue> p_source)
         {
             _source = p_source;
         }
 
-        public void Set(GameObject p_value, Args p_args)
+        protected SetSource<TValue> Source => _source;
+
+        public void Set(TValue p_value, Args p_args)
         {
             _source?.Set(p_value, p_args);
+        }
+
+        public override string ToString()
+        {
+            return _source?.ToString() ?? "(none)";
+        }
+    }
+
+    [Serializable]
+    public class PropertySetGameObject : PropertySet<GameObject>
+    {
+        public PropertySetGameObject() : base(null)
+        {
+        }
+
+        public PropertySetGameObject(SetSource<GameObject> p_source) : base(p_source)
+        {
         }
 
         public GameObject Get(Args p_args)
         {
-            return _source?.Get(p_args);
-        }
-
-        public override string ToString()
-        {
-            return _source?.ToString() ?? "(none)";
+            return Source?.Get(p_args);
         }
     }
 
     [Serializable]
-    public class PropertySetBool
+    public class PropertySetBool : PropertySet<bool>
     {
-        [SerializeReference] private SetSource<bool> _source;
-
-        public PropertySetBool(SetSource<bool> p_source)
+        public PropertySetBool(SetSource<bool> p_source) : base(p_source)
         {
-            _source = p_source;
-        }
-
-        public void Set(bool p_value, Args p_args)
-        {
-            _source?.Set(p_value, p_args);
-        }
-
-        public override string ToString()
-        {
-            return _source?.ToString() ?? "(none)";
         }
     }
 
     [Serializable]
-    public class PropertySetNumber
+    public class PropertySetNumber : PropertySet<double>
     {
-        [SerializeReference] private SetSource<double> _source;
-
-        public PropertySetNumber()
+        public PropertySetNumber() : base(null)
         {
         }
 
-        public PropertySetNumber(SetSource<double> p_source)
+        public PropertySetNumber(SetSource<double> p_source) : base(p_source)
         {
-            _source = p_source;
-        }
-
-        public void Set(double p_value, Args p_args)
-        {
-            _source?.Set(p_value, p_args);
-        }
-
-        public override string ToString()
-        {
-            return _source?.ToString() ?? "(none)";
         }
     }
 

@@ -3,7 +3,7 @@ namespace TMPro
 {
     using UnityEngine;
 
-    public abstract class TMP_Text : MonoBehaviour
+    public class TextMeshProUGUI : MonoBehaviour
     {
         [SerializeField] private string _text = string.Empty;
 
@@ -12,9 +12,5 @@ namespace TMPro
             get => _text;
             set => _text = value;
         }
-    }
-
-    public class TextMeshProUGUI : TMP_Text
-    {
     }
 }

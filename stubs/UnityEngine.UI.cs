@@ -9,13 +9,9 @@ namespace UnityEngine.UI
         /// Not serialized, so a cloned button starts with its own empty event instead of sharing
         /// the original's listeners.
         /// </summary>
-        private ButtonClickedEvent _onClick = new ButtonClickedEvent();
+        private readonly ButtonClickedEvent _onClick = new ButtonClickedEvent();
 
-        public ButtonClickedEvent onClick
-        {
-            get => _onClick;
-            set => _onClick = value;
-        }
+        public ButtonClickedEvent onClick => _onClick;
 
         public class ButtonClickedEvent : UnityEvent
         {
