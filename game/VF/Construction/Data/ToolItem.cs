@@ -9,8 +9,6 @@ namespace ElleLia.VF.Construction.Data
 {
     public class ToolItem : Item, IEquippableItem
     {
-        private const uint DurabilitySaveKey = 0;
-
         private readonly ToolData _data;
 
         public ToolItem(UlongID p_id, Guid p_guid, ToolData p_data) : base(p_id, p_guid, p_data)
@@ -32,12 +30,10 @@ namespace ElleLia.VF.Construction.Data
 
         protected override void OnSave(ISaveRegisterController p_register)
         {
-            p_register.SetValue(DurabilitySaveKey, Durability);
         }
 
         protected override void OnLoad(ILoadRegisterController p_register)
         {
-            Durability = Mathf.Clamp(p_register.GetValue<float>(DurabilitySaveKey), 0f, _data.MaxDurability);
         }
     }
 }
