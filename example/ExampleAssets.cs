@@ -25,7 +25,6 @@ using UnityEngine;
 using UnityEngine.Localization;
 using UnityEngine.Localization.Settings;
 using UnityEngine.Localization.Tables;
-using UnityEngine.Rendering.HighDefinition;
 using UnityEngine.VFX;
 using static Example.Serialized;
 
@@ -37,8 +36,6 @@ namespace Example
     /// </summary>
     internal class ExampleAssets
     {
-        public const uint FieldInteractionID = 0x00070009u;
-        public const uint PlateInteractionID = 0x0007001Fu;
 
         public readonly ItemCategorySO HoeCategory = Category("Hoes", "hoes");
         public readonly ItemCategorySO ShovelCategory = Category("Shovels", "shovels");
@@ -113,10 +110,13 @@ namespace Example
         public readonly HarvestCropsAchievementSchemeSO HarvestAchievement;
         public readonly QuestNode[] Quests;
 
-        public ExampleAssets()
+        static ExampleAssets()
         {
             LoadStringTables();
+        }
 
+        public ExampleAssets()
+        {
             Hoe = Tool("Hoe", 0x00010001u, HoeCategory, ToolData.Tier.Tier1);
             IronHoe = Tool("Iron_Hoe", 0x00010002u, HoeCategory, ToolData.Tier.Tier2);
             Shovel = Tool("Shovel", 0x00010003u, ShovelCategory, ToolData.Tier.Tier1);
@@ -228,8 +228,8 @@ namespace Example
             SchemesDatabase = Asset<AgricultureSchemesDatabaseSO>("Agriculture_Schemes_Database").With("Elements", new[] { WheatScheme, BarleyScheme });
             InteractionsDatabase = Asset<InteractionsDatabaseSO>("Interactions_Database").With("Elements", new[]
             {
-                Interaction("Field_Interaction", FieldInteractionID, "work_field"),
-                Interaction("Plate_Interaction", PlateInteractionID, "open_board")
+                Interaction("Field_Interaction", (uint)InteractionDefinitionList.Agriculture, "work_field"),
+                Interaction("Plate_Interaction", (uint)InteractionDefinitionList.Farmshed, "open_board")
             });
             SaveDatabase = Asset<SaveElementsDatabaseSO>("Save_Elements_Database").With("_registers", new[]
             {

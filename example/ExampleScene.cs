@@ -144,6 +144,14 @@ namespace Example
             }
         }
 
+        public void Give(GameObject p_owner, params ItemSchemeSO[] p_schemes)
+        {
+            foreach (var scheme in p_schemes)
+            {
+                Give(p_owner, scheme);
+            }
+        }
+
         public void Give(GameObject p_owner, ItemSchemeSO p_scheme, int p_amount = 1)
         {
             // Tools wear one by one, so each gets a guid of its own.
@@ -153,7 +161,7 @@ namespace Example
 
         public void Equip(ItemSchemeSO p_scheme)
         {
-            var stack = Inventory(Player).GetStacks(p_scheme.Data.Category).First(p_stack => p_stack.Item.ID.Uint1 == p_scheme.ElementID.Value);
+            var stack = Inventory(Player).GetStack(p_scheme) ?? throw new InvalidOperationException($"The player holds no {p_scheme.name}.");
             Element<IEquipmentPlayerManager>(Player).Equip(stack);
         }
 
@@ -161,10 +169,10 @@ namespace Example
         /// Loads the saved scene's data into this one. Fields the player built come back as the game spawns them
         /// for a loaded save: placing, until their register is loaded and their construction placed.
         /// </summary>
-        public GameObject[] Load(ExampleScene p_saved, params (string Name, GameObject Field)[] p_fields)
+        public GameObject[] Load(ExampleScene p_saved, params GameObject[] p_fields)
         {
             var data = p_saved.Project.GetElement<SaveProjectManager>().Save(p_saved.Scene);
-            var fields = p_fields.Select(p_field => CreateField(p_field.Name, p_field.Field.transform.position, ConstructionState.Placing)).ToArray();
+            var fields = p_fields.Select(p_field => CreateField(p_field.name, p_field.transform.position, ConstructionState.Placing)).ToArray();
             Project.GetElement<SaveProjectManager>().Load(Scene, data);
             foreach (var field in fields)
             {
@@ -198,7 +206,8 @@ namespace Example
             });
         }
 
-        public GameObject CreateFarmshed(string p_name, Vector3 p_position, out GameObject p_chest, out GameObject p_plate)
+        public GameObject CreateFarmshed(string p_name, Vector3 p_position, out GameObject p_chest, out GameObject p_plate,
+            ConstructionState p_state = ConstructionState.Built)
         {
             GameObject chest = null;
             GameObject plate = null;
@@ -218,7 +227,7 @@ namespace Example
                         .With("_upgrades", new[] { New<ElleLia.VF.Construction.Data.ConstructionStageElement>()
                             .With("_name", "Better tools").With("_upgrade", Assets.EfficiencyUpgrade) }))
                     .With("_visualizerReferences", New<ConstructionVisualizerReferences>())
-                    .With("_startingState", ConstructionState.Built);
+                    .With("_startingState", p_state);
                 p_farmshed.AddComponent<FarmshedObjectInstaller>().With("_config", Assets.FarmshedConfig);
             });
             p_chest = chest;

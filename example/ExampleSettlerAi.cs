@@ -1,3 +1,4 @@
+using System;
 using System.Reflection;
 using GameCreator.Runtime.Common;
 using GameCreator.Runtime.Variables;
@@ -27,8 +28,13 @@ namespace Example
 
         public T Create<T>(ItemCategorySO p_tool = null) where T : class, new()
         {
-            var step = new T();
-            for (var type = typeof(T); type != typeof(object); type = type.BaseType)
+            return (T)Create(typeof(T), p_tool);
+        }
+
+        public object Create(Type p_type, ItemCategorySO p_tool = null)
+        {
+            var step = Activator.CreateInstance(p_type);
+            for (var type = p_type; type != typeof(object); type = type.BaseType)
             {
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {

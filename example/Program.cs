@@ -40,10 +40,7 @@ namespace Example
             _scene.Element<ConstructionPlayerManager>(_scene.Player).TickPlacing(new Vector3(8, 0, 1));
             _scene.Element<Construction>(field).State = ConstructionState.Placed;
             Console.WriteLine($"The player places {field.name} beside {_scene.Fields[0].name}: at {field.transform.position}");
-            foreach (var tool in new ItemSchemeSO[] { assets.Shovel, assets.Hoe, assets.Bag })
-            {
-                _scene.Give(_scene.Player, tool);
-            }
+            _scene.Give(_scene.Player, assets.Shovel, assets.Hoe, assets.Bag);
 
             _scene.Give(_scene.Player, assets.Fertilizer, 2);
             _scene.Give(_scene.Player, assets.WheatSeeds, 3);
@@ -70,10 +67,7 @@ namespace Example
             var farmshed = _scene.FarmshedManager;
             farmshed.SettlersController.AddSettler(_scene.Element<WorkplaceAiManager>(_scene.Settler));
             Console.WriteLine($"{_scene.Settler.name} hired at the farmshed; fields in its radius: {farmshed.FieldsController.Fields.Count}");
-            foreach (var item in new ItemSchemeSO[] { assets.Shovel, assets.Hoe, assets.Bag })
-            {
-                _scene.Give(_scene.Chest, item);
-            }
+            _scene.Give(_scene.Chest, assets.Shovel, assets.Hoe, assets.Bag);
 
             _scene.Give(_scene.Chest, assets.Fertilizer, 2);
             _scene.Give(_scene.Warehouse, assets.WheatSeeds, 2);
@@ -131,7 +125,7 @@ namespace Example
             Console.WriteLine("== Save and load");
             Sow(field, assets.BarleySeeds);
             var loaded = new ExampleScene();
-            var loadedFields = loaded.Load(_scene, (field.name, field));
+            var loadedFields = loaded.Load(_scene, field);
             _scene = loaded;
             Console.WriteLine("The scene is saved and its data loaded into a new scene.");
             foreach (var loadedField in loaded.Fields.Concat(loadedFields))

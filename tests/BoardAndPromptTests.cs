@@ -7,7 +7,6 @@ using ElleLia.VF.Agriculture.Presentation;
 using ElleLia.VF.Construction.Logic;
 using ElleLia.VF.Construction.Presentation;
 using ElleLia.VF.Interaction.Logic;
-using ElleLia.VF.Items.Data;
 using ElleLia.VF.Settlement.Logic;
 using ElleLia.VF.Settlement.Presentation;
 using Example;
@@ -166,10 +165,7 @@ namespace Tests
         {
             var scene = new ExampleScene();
             var assets = scene.Assets;
-            foreach (var item in new ItemSchemeSO[] { assets.Shovel, assets.Hoe, assets.Bag })
-            {
-                scene.Give(scene.Player, item);
-            }
+            scene.Give(scene.Player, assets.Shovel, assets.Hoe, assets.Bag);
 
             scene.Give(scene.Player, assets.Fertilizer);
             scene.Give(scene.Player, assets.WheatSeeds, 2);

@@ -1,9 +1,7 @@
 using System.Linq;
-using ElleLia.Core.Architecture.Logic;
 using ElleLia.VF.Agriculture.Data;
 using ElleLia.VF.Agriculture.Logic;
 using ElleLia.VF.Construction.Logic;
-using ElleLia.VF.Items.Data;
 using ElleLia.VF.Settlement.Logic;
 using Example;
 using UnityEngine;
@@ -88,7 +86,7 @@ namespace Tests
         public void FarmshedReachingBuiltTakesTheUnassignedFieldsInItsRadius()
         {
             var scene = new ExampleScene();
-            var farmshed = PlacedFarmshed(scene, new Vector3(20, 0, 0));
+            var farmshed = scene.CreateFarmshed("Placed_Farmshed", new Vector3(20, 0, 0), out _, out _, ConstructionState.Placed);
             var field = NewField(scene, 30);
             Assert.Null(field.Farmshed);
 
@@ -179,23 +177,6 @@ namespace Tests
         {
             var field = p_scene.CreateField($"Field_at_{p_x}", new Vector3(p_x, 0, 0), ConstructionState.Placed);
             return p_scene.Element<AgricultureInteractableManager>(field);
-        }
-
-        /// <summary>
-        /// The engine's part for a farmshed the player has just placed: its construction starts Placed.
-        /// </summary>
-        private static GameObject PlacedFarmshed(ExampleScene p_scene, Vector3 p_position)
-        {
-            var farmshed = new GameObject("Placed_Farmshed");
-            farmshed.SetActive(false);
-            farmshed.transform.position = p_position;
-            farmshed.AddComponent<ObjectInstaller>().With("_scene", p_scene.Scene);
-            farmshed.AddComponent<ConstructionInstaller>()
-                .With("_blueprint", p_scene.Assets.FarmshedBlueprint)
-                .With("_startingState", ConstructionState.Placed);
-            farmshed.AddComponent<FarmshedObjectInstaller>().With("_config", p_scene.Assets.FarmshedConfig);
-            farmshed.SetActive(true);
-            return farmshed;
         }
 
         private static FieldsInformation Counts(int p_total, int p_sowed, int p_growing, int p_growth, int p_spoiled)

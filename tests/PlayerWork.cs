@@ -13,10 +13,7 @@ namespace Tests
         public static ExampleScene Supplied(ExampleScene p_scene, int p_amount)
         {
             var assets = p_scene.Assets;
-            foreach (var tool in new ItemSchemeSO[] { assets.Shovel, assets.Hoe, assets.IronHoe, assets.Bag })
-            {
-                p_scene.Give(p_scene.Player, tool);
-            }
+            p_scene.Give(p_scene.Player, assets.Shovel, assets.Hoe, assets.IronHoe, assets.Bag);
 
             p_scene.Give(p_scene.Player, assets.Fertilizer, p_amount);
             p_scene.Give(p_scene.Player, assets.WheatSeeds, p_amount);

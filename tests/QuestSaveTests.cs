@@ -8,7 +8,6 @@ using ElleLia.VF.Achievements.Logic;
 using ElleLia.VF.Agriculture.Data;
 using ElleLia.VF.Agriculture.Logic;
 using ElleLia.VF.Construction.Logic;
-using ElleLia.VF.Items.Data;
 using ElleLia.VF.Save.Logic;
 using ElleLia.VF.Settlement.Logic;
 using Example;
@@ -110,7 +109,7 @@ namespace Tests
             farmshed.OrdersController.AddOrder(assets.WheatScheme);
 
             var loaded = new ExampleScene();
-            var fields = loaded.Load(scene, ("Field_4", sown), ("Field_5", growing));
+            var fields = loaded.Load(scene, sown, growing);
 
             var growingField = loaded.Element<AgricultureInteractableManager>(fields[1]);
             Assert.Equal(loaded.Assets.GrowingStage, growingField.CurrentController.Definition);
@@ -145,7 +144,7 @@ namespace Tests
             try
             {
                 var loaded = new ExampleScene(assets);
-                var manager = loaded.Element<AgricultureInteractableManager>(loaded.Load(scene, ("Field_4", field)).Single());
+                var manager = loaded.Element<AgricultureInteractableManager>(loaded.Load(scene, field).Single());
                 Assert.Equal(assets.FertillizedStage, manager.CurrentController.Definition);
                 Assert.Null(manager.CurrentScheme);
             }

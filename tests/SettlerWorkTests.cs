@@ -11,6 +11,8 @@ using GameCreator.Runtime.VisualScripting;
 using UnityEngine;
 using Xunit;
 
+using static Tests.PlayerWork;
+
 namespace Tests
 {
     public class SettlerWorkTests
@@ -87,10 +89,7 @@ namespace Tests
         {
             UnityEngine.Random.InitState(7);
             Hire(_scene.Settler);
-            foreach (var item in new ItemSchemeSO[] { Assets.Shovel, Assets.Hoe, Assets.IronHoe, Assets.Bag, Assets.Fertilizer })
-            {
-                _scene.Give(_scene.Chest, item);
-            }
+            _scene.Give(_scene.Chest, Assets.Shovel, Assets.Hoe, Assets.IronHoe, Assets.Bag, Assets.Fertilizer);
 
             Tool(Assets.IronHoe).TakeDurability(100);
             _scene.Give(_scene.Warehouse, Assets.WheatSeeds);
@@ -128,8 +127,8 @@ namespace Tests
             Orders.AddOrder(Assets.WheatScheme);
             Orders.Orders[0].AssignField(_scene.Field(1));
 
-            _ai.Run((Instruction)Create(_ai, p_step));
-            otherAi.Run((Instruction)Create(otherAi, p_step));
+            _ai.Run((Instruction)_ai.Create(p_step));
+            otherAi.Run((Instruction)otherAi.Create(p_step));
 
             Assert.Equal((_scene.Fields[1], null), (_ai.Field, otherAi.Field));
             Assert.Equal((_scene.Field(1), settler), (Orders.Orders[0].Field, Orders.Orders[0].Settler));
@@ -285,10 +284,7 @@ namespace Tests
         {
             var farmshed = _scene.FarmshedManager;
             var empty = farmshed.GetMissingTools();
-            foreach (var tool in new ItemSchemeSO[] { Assets.Shovel, Assets.Hoe, Assets.Bag })
-            {
-                _scene.Give(_scene.Chest, tool);
-            }
+            _scene.Give(_scene.Chest, Assets.Shovel, Assets.Hoe, Assets.Bag);
 
             Tool(Assets.Shovel).TakeDurability(100);
             Tool(Assets.Hoe).TakeDurability(99);
@@ -330,20 +326,11 @@ namespace Tests
         /// </summary>
         private void PlayerWorks(GameObject p_field, int p_stages = 3)
         {
-            foreach (var item in new ItemSchemeSO[] { Assets.Shovel, Assets.Hoe, Assets.Bag, Assets.Fertilizer, Assets.WheatSeeds })
+            Supplied(_scene, 1);
+            var steps = new (ItemSchemeSO Tool, ItemSchemeSO Supply)[] { (Assets.Shovel, Assets.Fertilizer), (Assets.Hoe, null), (Assets.Bag, Assets.WheatSeeds) };
+            foreach (var (tool, supply) in steps.Take(p_stages))
             {
-                _scene.Give(_scene.Player, item);
-            }
-
-            var equipment = new[] { new ItemSchemeSO[] { Assets.Shovel, Assets.Fertilizer }, new ItemSchemeSO[] { Assets.Hoe }, new ItemSchemeSO[] { Assets.Bag, Assets.WheatSeeds } };
-            foreach (var tools in equipment.Take(p_stages))
-            {
-                foreach (var tool in tools)
-                {
-                    _scene.Equip(tool);
-                }
-
-                _scene.Interact(p_field);
+                Work(_scene, tool, supply, p_field);
             }
         }
 
@@ -367,13 +354,8 @@ namespace Tests
         {
             return typeof(FarmshedObjectManager).Assembly.GetTypes()
                 .Where(p_type => p_type.IsSubclassOf(typeof(T)) && p_type.Name.StartsWith(p_prefix) && !p_type.IsAbstract)
-                .Select(p_type => (T)Create(_ai, p_type))
+                .Select(p_type => (T)_ai.Create(p_type))
                 .ToArray();
-        }
-
-        private static object Create(ExampleSettlerAi p_ai, Type p_step)
-        {
-            return typeof(ExampleSettlerAi).GetMethod(nameof(ExampleSettlerAi.Create)).MakeGenericMethod(p_step).Invoke(p_ai, new object[] { null });
         }
 
         private Condition[] Conditions()
