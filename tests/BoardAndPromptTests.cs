@@ -75,6 +75,7 @@ namespace Tests
             Assert.True(scene.Interact(scene.Plate));
 
             Assert.True(scene.Ui.GetPanel<AgricultureBoardUIController>().IsVisible);
+            Assert.Equal((true, CursorLockMode.None), (Cursor.visible, Cursor.lockState));
             var production = board.PanelElements[2].RuntimeElements.Single().GetComponent<FarmshedProductionItemUIController>();
             Assert.Equal(new[] { "Wheat", "0", "3", "9", "0", "2", "1", "4" }, new[]
             {
@@ -98,6 +99,7 @@ namespace Tests
             scene.Scene.GetElement<IInputSceneManager>().UiInputLayout.ClosePanel.Perform();
             Assert.False(board.PanelTransform.gameObject.activeSelf);
             Assert.Null(interaction.CurrentInteraction);
+            Assert.Equal((false, CursorLockMode.Locked), (Cursor.visible, Cursor.lockState));
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.UI.Controllers;
 using ElleLia.Core.UI.Data;
+using UnityEngine;
 
 namespace ElleLia.Core.UI.Logic
 {
@@ -72,10 +73,12 @@ namespace ElleLia.Core.UI.Logic
         }
 
         /// <summary>
-        /// The cursor belongs to the engine, which is not here; nothing shows it.
+        /// An available cursor is shown and free to point at the panel; otherwise it is hidden and locked.
         /// </summary>
         protected void SetCursorAvailability(bool p_available)
         {
+            Cursor.visible = p_available;
+            Cursor.lockState = p_available ? CursorLockMode.None : CursorLockMode.Locked;
         }
     }
 }
