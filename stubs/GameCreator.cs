@@ -323,16 +323,11 @@ namespace GameCreator.Runtime.VisualScripting
         protected static readonly Task DefaultResult = Task.CompletedTask;
 
         /// <summary>
-        /// Runs the instruction to its end; a Run that returns null counts as done at once.
+        /// Runs the instruction to its end.
         /// </summary>
         public async Task Schedule(Args p_args)
         {
-            Task task = Run(p_args);
-
-            if (task != null)
-            {
-                await task;
-            }
+            await Run(p_args);
         }
 
         protected abstract Task Run(Args p_args);

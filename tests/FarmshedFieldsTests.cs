@@ -132,8 +132,8 @@ namespace Tests
             var manager = scene.Scene.GetElement<AgricultureSceneManager>();
             var fields = scene.FarmshedManager.FieldsController;
 
-            Assert.Equal(Counts(3, 1, 1, 0, 0), manager.GetFieldsInformation());
-            Assert.Equal(Counts(1, 0, 1, 0, 0), manager.GetFieldsInformation(wheat));
+            Assert.Equal(Counts(3, 2, 1, 0, 0), manager.GetFieldsInformation());
+            Assert.Equal(Counts(1, 1, 1, 0, 0), manager.GetFieldsInformation(wheat));
             Assert.Equal(Counts(2, 1, 1, 0, 0), fields.GetFieldsInformation());
             Assert.Equal(Counts(1, 1, 1, 0, 0), fields.GetFieldsInformation(wheat));
         }
@@ -146,12 +146,13 @@ namespace Tests
             var fields = scene.FarmshedManager.FieldsController;
 
             scene.Clock.TimeLapse(100);
-            Assert.Equal(Counts(3, 0, 0, 1, 0), manager.GetFieldsInformation());
+            Assert.Equal(Counts(3, 1, 0, 1, 0), manager.GetFieldsInformation());
             Assert.Equal(Counts(2, 1, 0, 1, 0), fields.GetFieldsInformation());
             scene.Clock.TimeLapse(1440);
             Assert.Equal(Counts(3, 0, 0, 0, 1), manager.GetFieldsInformation());
             Assert.Equal(Counts(1, 0, 0, 0, 1), manager.GetFieldsInformation(scene.Assets.WheatScheme));
             Assert.Equal(Counts(2, 0, 0, 0, 1), fields.GetFieldsInformation());
+            Assert.Equal((2, 1), (manager.GetFieldsInformation().EmptyAmount, fields.GetFieldsInformation().EmptyAmount));
         }
 
         /// <summary>

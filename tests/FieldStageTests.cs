@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using ElleLia.Core.Animator.Logic;
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Architecture.Logic;
@@ -84,7 +85,7 @@ namespace Tests
         }
 
         [Fact]
-        public void FieldBeingPlacedSnapsBesideAPlacedFieldAndStartsWhenPlaced()
+        public void FieldBeingPlacedSnapsBesideAPlacedFieldAndStartsAtTheFirstStageWhenPlaced()
         {
             var scene = new ExampleScene();
             var field = scene.CreateField("Field_4", new Vector3(20, 0, 20), ConstructionState.Placing);
@@ -92,6 +93,8 @@ namespace Tests
             var placing = scene.Element<ConstructionPlayerManager>(scene.Player);
             var emptied = false;
             manager.GetController<AgricultureEmptyController>().OnExecuted += (p_stage, p_by, p_result) => emptied = p_result;
+            var references = typeof(AgricultureInteractableManager).GetField("_references", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager);
+            references.With("_overrideStageDefinition", ScriptableObject.CreateInstance<AgricultureGrowthStageDefinitionSO>());
 
             Assert.False(placing.TickPlacing(new Vector3(8, 0, 1)));
             Near(new Vector3(10.4f, 0, 0), field.transform.position);
@@ -174,7 +177,7 @@ namespace Tests
         }
 
         [Fact]
-        public void WithoutAnAnimatorTheInstigatorPloughsAtOnce()
+        public void WithoutAnAnimatorTheInstigatorPloughsAtOnceTakingTheFieldOverAndHarvestsWithoutAnInventory()
         {
             var scene = Supplied(new ExampleScene(), 3);
             var assets = scene.Assets;
@@ -189,11 +192,24 @@ namespace Tests
             scene.Give(hand, assets.IronHoe);
             scene.Element<EquipmentObjectManager>(hand).Equip(scene.Inventory(hand).GetStack(assets.IronHoe));
             var instigator = scene.Element<IInteractionPlayerManager>(hand);
+            scene.Equip(assets.Hoe);
+            Assert.True(scene.Element<IInteractionPlayerManager>(scene.Player).Interact(scene.Field(0), default));
 
             Assert.True(instigator.Interact(scene.Field(0), default));
+            scene.Element<AnimatorObjectManager>(scene.Player).EndAnimation(assets.UseToolAnimation.name);
             Assert.Null(instigator.CurrentInteraction);
             Assert.Equal(assets.SowedStage, Stage(scene));
             Assert.Equal(1.5f, scene.Field(0).GetController<AgriculturePloughedController>().GetGrowMultiplier());
+
+            Use(scene, assets.Bag, assets.WheatSeeds);
+            scene.RunClock(120);
+            var bare = new GameObject("Bare");
+            bare.SetActive(false);
+            bare.AddComponent<ObjectInstaller>().With("_scene", scene.Scene);
+            bare.AddComponent<InteractionPlayerInstaller>();
+            bare.SetActive(true);
+            Assert.True(scene.Element<IInteractionPlayerManager>(bare).Interact(scene.Field(0), default));
+            Assert.Equal(assets.FertillizedStage, Stage(scene));
         }
 
         [Theory]

@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using ElleLia.Core.Animator.Logic;
 using ElleLia.Core.Quests.Logic;
 using ElleLia.VF.Achievements.Logic;
 using ElleLia.VF.Agriculture.Data;
 using ElleLia.VF.Agriculture.Logic;
 using ElleLia.VF.Construction.Logic;
+using ElleLia.VF.Interaction.Logic;
 using ElleLia.VF.Save.Logic;
 using ElleLia.VF.Settlement.Logic;
 using Example;
@@ -21,7 +23,7 @@ namespace Tests
     public class QuestSaveTests
     {
         [Fact]
-        public void QuestNodesCountThePlayersFieldWorkAndKeepTheirCountThroughSave()
+        public void QuestNodesCountThePlayersFieldWorkOnceEvenWhenRestartedAndKeepTheirCountThroughSave()
         {
             var scene = Supplied(new ExampleScene(), 9);
             var assets = scene.Assets;
@@ -39,6 +41,9 @@ namespace Tests
             {
                 Sow(scene, assets.Hoe, scene.Fields[0], scene.Fields[1]);
                 scene.RunClock(120);
+                scene.Equip(assets.Hoe);
+                scene.Element<IInteractionPlayerManager>(scene.Player).Interact(scene.Field(1), default);
+                scene.Element<AnimatorObjectManager>(scene.Player).EndAnimation(assets.UseToolAnimation.name);
                 Work(scene, assets.Hoe, null, scene.Fields[1]);
                 scene.RunClock(24 * 60);
                 Work(scene, assets.Shovel, null, scene.Fields[0]);
@@ -60,7 +65,7 @@ namespace Tests
         }
 
         [Fact]
-        public void HarvestAchievementUnlocksOnThePlayersHarvestsAloneAndKeepsThemThroughSave()
+        public void HarvestAchievementUnlocksOnThePlayersHarvestsAloneWhileAttachedAndKeepsThemThroughSave()
         {
             var scene = Supplied(new ExampleScene(), 9);
             var assets = scene.Assets;
@@ -76,6 +81,11 @@ namespace Tests
             ai.Run(ai.Create<InstructionFarmshedHarvestField>(assets.HoeCategory));
 
             Assert.Equal(assets.FertillizedStage, scene.Field(1).CurrentController.Definition);
+            achievement.DetachEvents();
+            var added = scene.CreateField("Field_4", new Vector3(-30, 0, 0), ConstructionState.Placed);
+            Sow(scene, assets.Hoe, added);
+            scene.RunClock(120);
+            Work(scene, assets.Hoe, null, added);
             Assert.False(achievement.IsUnlocked);
             var register = scene.Project.GetElement<SaveProjectManager>().SaveToRegister(achievement.GetSaveRegisterID(), achievement.Save);
             var loaded = Supplied(new ExampleScene(), 9);

@@ -49,7 +49,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ResolveOrderGivesTheClosestFertilizedFieldNoOtherSettlerHolds()
+        public void ResolveOrderGivesTheClosestFertilizedFieldNoOtherSettlerHoldsWithItsOwnOrder()
         {
             var settler = Hire(_scene.Settler).Settler;
             var other = Hire(_scene.CreateSettler("Other", new Vector3(6, 0, 0))).Settler;
@@ -58,6 +58,7 @@ namespace Tests
             Orders.AddOrder(Assets.WheatScheme);
             Orders.AddOrder(Assets.WheatScheme);
             Orders.AddOrder(Assets.WheatScheme);
+            Orders.Orders[0].AssignField(far);
 
             var first = Orders.ResolveOrder(settler);
             var second = Orders.ResolveOrder(other);
@@ -65,7 +66,7 @@ namespace Tests
             Assert.Equal((_scene.Field(1), settler), (first.Field, first.Settler));
             Assert.Equal((far, other), (second.Field, second.Settler));
             Assert.Null(Orders.ResolveOrder(settler));
-            Assert.Null(Orders.Orders[2].Field);
+            Assert.Equal(new[] { far, _scene.Field(1), null }, Orders.Orders.Select(p_order => p_order.Field));
         }
 
         [Fact]
@@ -148,7 +149,7 @@ namespace Tests
             _scene.RunClock(180);
             Run(Make<InstructionFarmshedSetHarvestSettler>(), Make<InstructionFarmshedGetFieldsCountReadyToHarvest>());
             Assert.Equal(3d, _ai.Variables.Get("Count"));
-            Run(Make<InstructionFarmshedGetFieldToHarvest>(), Make<InstructionFarmshedHarvestField>(Assets.HoeCategory));
+            Run(Make<InstructionFarmshedGetFieldToHarvest>(), Make<InstructionFarmshedHarvestField>(Assets.HoeCategory), Make<InstructionFarmshedHarvestField>(Assets.HoeCategory));
             Assert.Equal((Assets.FertillizedStage, true), (Stage(0), _ai.Check(Make<ConditionIsHarvestSettler>())));
 
             _scene.RunClock(1500);
@@ -157,16 +158,16 @@ namespace Tests
             Assert.Equal(new object[] { false, true, 2d, _scene.Fields[1], true },
                 new[] { "hasFieldsToHarvest", "hasFieldsToClear", "Count", "Field" }.Select(_ai.Variables.Get).Append(_ai.Check(Make<ConditionIsClearSettler>())));
             Run(Make<InstructionFarmshedGetFieldToClear>(), Make<InstructionFarmshedClearField>(Assets.ShovelCategory),
-                Make<InstructionFarmshedTransferCollectedItemsToWorkplace>());
+                Make<InstructionFarmshedClearField>(Assets.ShovelCategory), Make<InstructionFarmshedTransferCollectedItemsToWorkplace>());
 
             Assert.Equal((far, null), (_ai.Field, Fields.ClearSettler));
             Assert.Null(_scene.Field(1).CurrentScheme);
             Assert.Equal((Assets.FertillizedStage, Assets.FertillizedStage), (Stage(1), _scene.Element<AgricultureInteractableManager>(far).CurrentController.Definition));
-            Assert.Equal((4, 4, 98f), (Amount(_scene.Chest, Assets.Wheat), Amount(_scene.Chest, Assets.PlantWaste), Durability(Assets.Shovel)));
+            Assert.Equal((3, 4, 98f), (Amount(_scene.Chest, Assets.Wheat), Amount(_scene.Chest, Assets.PlantWaste), Durability(Assets.Shovel)));
         }
 
         [Fact]
-        public void SettlerTakesSeedsFromTheChestFirstAndFertilizerFromTheStoragesWhenTheChestHasNone()
+        public void SettlerTakesSeedsFromTheChestFirstAndFertilizerFromTheStoragesWhenTheChestHasNoneAndLosesNoneItCannotCarry()
         {
             Hire(_scene.Settler);
             _scene.Give(_scene.Chest, Assets.WheatSeeds);
@@ -175,6 +176,11 @@ namespace Tests
             Orders.AddOrder(Assets.WheatScheme);
             Run(Make<InstructionFarmshedGetFieldToFertilize>());
             _ai.Variables.Set("Field", null);
+            _scene.Give(_scene.Settler, Assets.Wheat, 2);
+            var full = _scene.Inventory(_scene.Settler).With("_weightLimit", 1f);
+            Run(Make<InstructionFarmshedGetSeedsFromStorages>(), Make<InstructionGetFertilizerFromStorages>());
+            Assert.Equal(new[] { 1, 1, 1 }, new[] { Amount(_scene.Chest, Assets.WheatSeeds), Amount(_scene.Warehouse, Assets.WheatSeeds), Amount(_scene.Warehouse, Assets.Fertilizer) });
+            full.With("_weightLimit", 0f);
 
             Run(Make<InstructionFarmshedGetFieldPosition>(), Make<InstructionFarmshedGetSeedsFromStorages>(), Make<InstructionGetFertilizerFromStorages>());
 
@@ -205,10 +211,12 @@ namespace Tests
             Run(Make<InstructionFarmshedSetHarvestSettler>(), Make<InstructionFarmshedSetClearSettler>());
 
             Assert.All(Conditions(), p_condition => Assert.True(_ai.Check(p_condition)));
+            _ai.Variables.Set("Field", _scene.Chest);
+            Assert.False(_ai.Check(Make<ConditionCanInteractWithField>()));
         }
 
         [Fact]
-        public void CharacterWithoutAFarmshedGetsNoTaskAndChangesNothing()
+        public void CharacterWithoutAFarmshedOrAnOrderGetsNoTaskAndChangesNothing()
         {
             _scene.Give(_scene.Chest, Assets.Fertilizer);
             _scene.Give(_scene.Chest, Assets.WheatSeeds);
@@ -223,6 +231,8 @@ namespace Tests
 
             Assert.Equal(18, steps.Length);
             Assert.All(Conditions().Where(p_condition => p_condition is not ConditionHasFertilizerInInventoryOrStorages), p_condition => Assert.False(_ai.Check(p_condition)));
+            Hire(_scene.Settler);
+            Run(Make<InstructionFarmshedGetFieldPosition>(), Make<InstructionFarmshedGetSeedsFromStorages>());
             Assert.Equal((_scene.Fields[0], Assets.FertillizedStage, 1), (_ai.Field, Stage(0), Orders.GetFreeOrdersAmount()));
             Assert.Equal(new[] { 1, 1, 0 }, new[] { Amount(_scene.Chest, Assets.Fertilizer), Amount(_scene.Chest, Assets.WheatSeeds), _scene.Inventory(_scene.Settler).Stacks.Count() });
             Assert.Null(Orders.Orders[0].Field);
@@ -245,7 +255,7 @@ namespace Tests
 
             Assert.Equal(new object[4], new object[] { worker.Workplace, Fields.HarvestSettler, Fields.ClearSettler, Orders.Orders[0].Settler });
             Assert.Equal(_scene.Field(0), Orders.Orders[0].Field);
-            Assert.Equal((4, 2, 0), (Amount(_scene.Chest, Assets.Wheat), Amount(_scene.Chest, Assets.Straw), Amount(_scene.Settler, Assets.Wheat)));
+            Assert.Equal((3, 2, 0), (Amount(_scene.Chest, Assets.Wheat), Amount(_scene.Chest, Assets.Straw), Amount(_scene.Settler, Assets.Wheat)));
         }
 
         [Fact]
@@ -303,7 +313,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ChestRefusingAnItemForWeightMakesTheGoodsStorageNeedToStore()
+        public void ChestRefusingAnItemForWeightMakesTheGoodsStorageNeedToStoreUntilTheChestChanges()
         {
             var goods = _scene.FarmshedManager.GoodsStorageController;
             _scene.Give(_scene.Chest, Assets.Wheat, 100);
@@ -312,6 +322,8 @@ namespace Tests
             _scene.Give(_scene.Chest, Assets.Wheat);
 
             Assert.Equal((false, true, 100), (beforeRefusal, goods.NeedToStore, Amount(_scene.Chest, Assets.Wheat)));
+            _scene.Inventory(_scene.Chest).Remove(Assets.Wheat, string.Empty, 100);
+            Assert.False(goods.NeedToStore);
         }
 
         private WorkplaceAiManager Hire(GameObject p_settler)

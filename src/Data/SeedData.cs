@@ -24,9 +24,9 @@ namespace ElleLia.VF.Agriculture.Data
         [SerializeField]
         private EquippableItemData _equippableData;
         [SerializeField]
-        private Event _equipEvent;
+        private AK.Wwise.Event _equipEvent;
         [SerializeField]
-        private Event _unequipEvent;
+        private AK.Wwise.Event _unequipEvent;
 
         /// <summary>
         /// Prefab choice is delegated entirely to the equippable data, so the _prefab field plays

@@ -90,8 +90,6 @@ namespace ElleLia.VF.Agriculture.Logic
 				int cropAmount = _growthConfig.CropsAmount;
 
 				float chance = CalculateChanceForAdditional();
-				// With an empty queue the chance is 1.0, so a harvest with no queued chances
-				// always gets one extra crop.
 				if (Random.Range(0f, 1f) < chance)
 				{
 					cropAmount++;
@@ -106,18 +104,16 @@ namespace ElleLia.VF.Agriculture.Logic
 				}
 				inventoryManager.Add(newItem, cropAmount);
 				OnHarvest?.Invoke(this, p_objectContainer, cropAmount);
-			}
-			// Extra loot is granted even when the harvester has no inventory manager, unlike the
-			// crops above.
-			foreach (ItemReference loot in _growthConfig.AdditionalLoot)
-			{
-				UlongID id = new UlongID(loot.ItemScheme.ElementID.Value, 0);
-				Item newItem = itemDatabase.CreateEntityInstance(p_objectContainer.Scene, id, "", true);
-				if (!p_objectContainer.IsPlayer)
+				foreach (ItemReference loot in _growthConfig.AdditionalLoot)
 				{
-					p_objectContainer.GetElement<IAgricultureAiManager>(true).AddCollectedItem(newItem, loot.GetAmount());
+					UlongID lootId = new UlongID(loot.ItemScheme.ElementID.Value, 0);
+					Item lootItem = itemDatabase.CreateEntityInstance(p_objectContainer.Scene, lootId, "", true);
+					if (!p_objectContainer.IsPlayer)
+					{
+						p_objectContainer.GetElement<IAgricultureAiManager>(true).AddCollectedItem(lootItem, loot.GetAmount());
+					}
+					inventoryManager.Add(lootItem, loot.GetAmount());
 				}
-				inventoryManager.Add(newItem, loot.GetAmount());
 			}
 
 			if (Definition.Vfx != null)
@@ -154,7 +150,7 @@ namespace ElleLia.VF.Agriculture.Logic
 		{
 			if (_chances.Count == 0)
 			{
-				return 1.0f;
+				return 0.0f;
 			}
 
 			float returnValue = 0.0f;

@@ -146,8 +146,7 @@ namespace ElleLia.VF.Agriculture.Logic
             // Only one interaction per field; a new request ends the previous one first.
             if (_interaction != null)
             {
-                _interaction.FinishInteraction();
-                _interaction = null;
+                FinishInteraction();
             }
 
             
@@ -321,8 +320,8 @@ namespace ElleLia.VF.Agriculture.Logic
             var defaultController = _controllers[0];
             if (_references.OverrideStageDefinition != null)
             {
-                // The override may name a stage with no matching controller; then SetController
-                // gets null, while the override scheme is still applied.
+                // The override may name a stage with no matching controller; then the field starts
+                // at the first stage, while the override scheme is still applied.
                 defaultController = GetController(_references.OverrideStageDefinition);
                 if (defaultController != null)
                 {
@@ -358,7 +357,7 @@ namespace ElleLia.VF.Agriculture.Logic
                 _currentController.OnExecuted -= ResultControllerHandler;
                 _currentController.Disable();
             }
-            _currentController = p_controller;
+            _currentController = p_controller ?? _controllers[0];
             _currentController.OnExecuted += ResultControllerHandler;
             _currentController.Enable(_currentScheme);
         }

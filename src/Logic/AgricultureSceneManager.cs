@@ -10,8 +10,8 @@ using Sirenix.Utilities;
 
 namespace ElleLia.VF.Agriculture.Logic {
     /// <summary>
-    /// Counts of fields by stage; EmptyAmount subtracts only sowed fields, so growing, grown and
-    /// spoiled fields are counted as empty too.
+    /// Counts of fields by stage; SowedAmount also counts growing and grown fields, so EmptyAmount
+    /// leaves out every planted and spoiled field.
     /// </summary>
     public struct FieldsInformation {
         public int TotalAmount;
@@ -20,7 +20,7 @@ namespace ElleLia.VF.Agriculture.Logic {
         public int GrowthAmount;
         public int SpoiledAmount;
 
-        public int EmptyAmount => TotalAmount - SowedAmount;
+        public int EmptyAmount => TotalAmount - SowedAmount - SpoiledAmount;
     }
 
     /// <summary>
@@ -223,9 +223,11 @@ namespace ElleLia.VF.Agriculture.Logic {
                     break;
                 case AgricultureGrowingController _:
                     p_fieldsInformation.GrowingAmount++;
+                    p_fieldsInformation.SowedAmount++;
                     break;
                 case AgricultureGrowthController _:
                     p_fieldsInformation.GrowthAmount++;
+                    p_fieldsInformation.SowedAmount++;
                     break;
                 case AgricultureSpoiledController _:
                     p_fieldsInformation.SpoiledAmount++;

@@ -40,9 +40,8 @@ namespace ElleLia.VF.Agriculture.Logic
 
             GameObject field = _field.Get(p_args);
 
-            // The field is not checked for null here. An object that is not one of the farmshed's
-            // fields would throw.
-            return farmshed.FieldsController.GetField(field).CurrentController.CanInteract(order);
+            // An object that is not one of the farmshed's fields gives false.
+            return farmshed.FieldsController.GetField(field)?.CurrentController.CanInteract(order) == true;
         }
     }
 }

@@ -80,8 +80,8 @@ namespace ElleLia.VF.Agriculture.Logic
 
       _goodsStorageController = new BuildingGoodsStorageController(Container, this, null, _settlersController);
 
-      // Storage reports a need to store only after the chest has refused an item for weight.
-      // Nothing in this class resets the flag.
+      // Storage reports a need to store after the chest has refused an item for weight, until
+      // the chest's contents change again.
       _goodsStorageController.OnGetNeedToStore += () => _chestIsFull;
 
       Construction.AddBuiltUpgradeListener<EfficiencyUpgradeDefinitionSO>(EfficiencyUpgradeBuiltHandler);
@@ -92,6 +92,7 @@ namespace ElleLia.VF.Agriculture.Logic
         {
           _chestIsFull = true;
         });
+        Chest.Inventory.OnInventoryUpdate += () => _chestIsFull = false;
       };
     }
 

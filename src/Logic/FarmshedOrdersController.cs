@@ -188,6 +188,8 @@ namespace ElleLia.VF.Agriculture.Logic
         return null;
       }
 
+      // The field's own order, or the first one without a field, takes it before the free order.
+      orderController = GetOrderOrDefault(field) ?? orderController;
       orderController.AssignField(field);
       orderController.AssignSetter(p_settlerManager);
 

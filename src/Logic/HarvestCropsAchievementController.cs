@@ -58,10 +58,11 @@ namespace ElleLia.VF.Agriculture.Logic
         }
 
         /// <summary>
-        /// Only fields present at detach time are unhooked.
+        /// Fields added later are no longer hooked; only fields present at detach time are unhooked.
         /// </summary>
         public override void DetachEvents()
         {
+            _agricultureSceneManager.OnFieldAdded -= FiledAddedHandler;
             foreach (var field in _agricultureSceneManager.Fields)
             {
                 field.GetController<AgricultureGrowthController>().OnHarvest -= GrowthControllerHarvestedHandler;

@@ -68,8 +68,9 @@ namespace ElleLia.VF.Agriculture.Logic
                 return;
             }
 
-            // Subscribes once per started interaction; the handler unsubscribes itself, so each
-            // execute counts once.
+            // Removing before adding keeps a restarted interaction from subscribing twice; the
+            // handler unsubscribes itself, so each execute counts once.
+            _agricultureInteractable.CurrentController.OnExecuted -= ControllerExecutedHandler;
             _agricultureInteractable.CurrentController.OnExecuted += ControllerExecutedHandler;
         }
 
@@ -78,6 +79,12 @@ namespace ElleLia.VF.Agriculture.Logic
             // Unsubscribing first stops a reused controller from counting later executes toward
             // this quest.
             p_controller.OnExecuted -= ControllerExecutedHandler;
+
+            // A crop that spoiled instead of being harvested does not count.
+            if (!p_result)
+            {
+                return;
+            }
 
             _counter++;
 

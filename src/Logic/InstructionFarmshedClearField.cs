@@ -32,18 +32,13 @@ namespace ElleLia.VF.Agriculture.Logic
         {
             var container = _character.GetContainer(p_args);
 
-            // A null task is returned when the character does not work in a farmshed. This differs
-            // from DefaultResult on success.
-            if (container.GetElement<IWorkplaceAiManager>(false)?.Workplace is not FarmshedObjectManager farmshed) return null;
+            if (container.GetElement<IWorkplaceAiManager>(false)?.Workplace is not FarmshedObjectManager farmshed) return DefaultResult;
 
             var field = _field.Get(p_args);
             var fieldManager = farmshed.FieldsController.GetField(field);
 
-            if (fieldManager != null)
+            if (fieldManager?.CurrentController is AgricultureSpoiledController spoiledController)
             {
-                // The field's current controller is taken to be the spoiled controller here. Any
-                // other controller makes this null, and the next line then throws.
-                var spoiledController = fieldManager.CurrentController as AgricultureSpoiledController;
                 int toolDurabilityReduction = spoiledController.Definition.ToolDurabilityReduction;
 
                 // The tool is picked using the durability this field's work will cost.
@@ -53,8 +48,8 @@ namespace ElleLia.VF.Agriculture.Logic
                 fieldManager.SetCurrentScheme(null);
             }
 
-            // Checked even when the field was not found, so the claim is still released once
-            // clearing is done.
+            // Checked even when the field was not found or not spoiled, so the claim is still
+            // released once clearing is done.
             if (farmshed.FieldsController.GetFieldsToClearCount() <= 0)
             {
                 farmshed.FieldsController.ClearSettler = null;

@@ -33,12 +33,12 @@ namespace ElleLia.VF.Agriculture.Logic
             IWorkplaceAiManager workplaceManager = _character.GetContainer(p_args).GetElement<IWorkplaceAiManager>();
             // Acts only when the character's workplace is a farm shed; a missing manager or any
             // other workplace ends the run here.
-            if (!(workplaceManager?.Workplace is FarmshedObjectManager farmshedObject)) return null;
+            if (!(workplaceManager?.Workplace is FarmshedObjectManager farmshedObject)) return DefaultResult;
             GameObject field = _field.Get(p_args);
             var interactableManager = farmshedObject.FieldsController.GetField(field);
             var order = farmshedObject.OrdersController.GetOrderOrDefault(interactableManager);
             // A field without an order leaves nothing to complete.
-            if (order == null) return null;
+            if (order == null) return DefaultResult;
             order.Complete();
             return DefaultResult;
         }

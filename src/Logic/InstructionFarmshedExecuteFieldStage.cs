@@ -34,7 +34,7 @@ namespace ElleLia.VF.Agriculture.Logic
 
             if (aiManager?.Workplace is not FarmshedObjectManager farmshedManager)
             {
-                return null;
+                return DefaultResult;
             }
 
             GameObject gameObject = this._field.Get(p_args);

@@ -31,7 +31,7 @@ namespace ElleLia.VF.Agriculture.Logic
 
             if (aiManager?.Workplace is not FarmshedObjectManager farmshedManager)
             {
-                return null;
+                return DefaultResult;
             }
 
             var order = farmshedManager.OrdersController.GetOrder(aiManager.Settler);
@@ -40,7 +40,7 @@ namespace ElleLia.VF.Agriculture.Logic
             // before.
             if (order == null)
             {
-                return null;
+                return DefaultResult;
             }
 
             GameObject fieldGameObject = order.Field.Container.GameObject;

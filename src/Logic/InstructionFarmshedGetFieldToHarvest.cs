@@ -29,7 +29,7 @@ namespace ElleLia.VF.Agriculture.Logic
         {
             var container = _character.GetContainer(p_args);
 
-            if (container.GetElement<IWorkplaceAiManager>(false)?.Workplace is not FarmshedObjectManager farmshed) return null;
+            if (container.GetElement<IWorkplaceAiManager>(false)?.Workplace is not FarmshedObjectManager farmshed) return DefaultResult;
 
             var position = container.GameObject.transform.position;
             var fieldToHarvest = farmshed.FieldsController.GetClosestFieldToHarvest(position);

@@ -31,7 +31,7 @@ namespace ElleLia.VF.Agriculture.Logic
 
             if (aiManager?.Workplace is not FarmshedObjectManager farmshedManager)
             {
-                return null;
+                return DefaultResult;
             }
 
             var characterPosition = container.GameObject.transform.position;

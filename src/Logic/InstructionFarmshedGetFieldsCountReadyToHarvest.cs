@@ -29,9 +29,9 @@ namespace ElleLia.VF.Agriculture.Logic
         {
             var container = _character.GetContainer(p_args);
 
-            // Returns a null task and leaves the number untouched when the character has no
+            // Ends the step and leaves the number untouched when the character has no
             // farmshed workplace.
-            if (container.GetElement<IWorkplaceAiManager>(false)?.Workplace is not FarmshedObjectManager farmshed) return null;
+            if (container.GetElement<IWorkplaceAiManager>(false)?.Workplace is not FarmshedObjectManager farmshed) return DefaultResult;
 
             _fieldCount.Set(farmshed.FieldsController.GetFieldsToHarvestCount(), p_args);
 

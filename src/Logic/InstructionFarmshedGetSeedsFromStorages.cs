@@ -31,14 +31,14 @@ namespace ElleLia.VF.Agriculture.Logic
 
             if (aiManager?.Workplace is not FarmshedObjectManager farmshedManager)
             {
-                return null;
+                return DefaultResult;
             }
 
             FarmshedOrderController order = farmshedManager.OrdersController.GetOrder(aiManager.Settler);
 
             if (order == null)
             {
-                return null;
+                return DefaultResult;
             }
 
             SeedItemSchemeSO seedsScheme = order.Scheme.SeedScheme;
@@ -65,20 +65,22 @@ namespace ElleLia.VF.Agriculture.Logic
                 return false;
             }
 
-            // Removal comes first and the add only runs if it succeeded. If the add fails, the
-            // removed seed is not put back.
-            return chestableManager.Chest.Inventory.Remove(p_seedsScheme, string.Empty, 1) &&
-                   p_characterInventory.Add(p_seedsScheme, string.Empty, 1);
+            // The seed is added only when the chest holds one, and removed only after the add
+            // succeeded, so a refused seed stays in the chest.
+            return chestableManager.Chest.Inventory.HasItem(p_seedsScheme, string.Empty, 1) &&
+                   p_characterInventory.Add(p_seedsScheme, string.Empty, 1) &&
+                   chestableManager.Chest.Inventory.Remove(p_seedsScheme, string.Empty, 1);
         }
 
         /// <summary>
-        /// Takes one seed from the scene storages, removing before adding just as the workplace
+        /// Takes one seed from the scene storages, adding before removing just as the workplace
         /// path does.
         /// </summary>
         private bool TransferFromStorages(IInventoryObjectManager p_characterInventory, IStorageSceneManager p_storagesManager, ItemSchemeSO p_seedsScheme)
         {
-            return p_storagesManager.Remove(p_seedsScheme, string.Empty, 1) &&
-                   p_characterInventory.Add(p_seedsScheme, string.Empty, 1);
+            return p_storagesManager.GetStack(p_seedsScheme) != null &&
+                   p_characterInventory.Add(p_seedsScheme, string.Empty, 1) &&
+                   p_storagesManager.Remove(p_seedsScheme, string.Empty, 1);
         }
     }
 }

@@ -33,16 +33,13 @@ namespace ElleLia.VF.Agriculture.Logic
         {
             var container = _character.GetContainer(p_args);
 
-            if (container.GetElement<IWorkplaceAiManager>(false)?.Workplace is not FarmshedObjectManager farmshed) return null;
+            if (container.GetElement<IWorkplaceAiManager>(false)?.Workplace is not FarmshedObjectManager farmshed) return DefaultResult;
 
             var field = _field.Get(p_args);
             var fieldManager = farmshed.FieldsController.GetField(field);
 
-            if (fieldManager != null)
+            if (fieldManager?.CurrentController is AgricultureGrowthController growthController)
             {
-                // The current controller is taken to be a growth controller. Any other kind gives
-                // null and throws below.
-                var growthController = fieldManager.CurrentController as AgricultureGrowthController;
                 int toolDurabilityReduction = growthController.Definition.ToolDurabilityReduction;
 
                 ToolItem bestTool = farmshed.ToolsController.GetBestTool(_requiredToolCategory, toolDurabilityReduction);
@@ -53,8 +50,8 @@ namespace ElleLia.VF.Agriculture.Logic
                 fieldManager.SetCurrentScheme(null);
             }
 
-            // Checked even when the field was not found, so a finished harvest always releases the
-            // claim.
+            // Checked even when the field was not found or not ripe, so a finished harvest always
+            // releases the claim.
             if (farmshed.FieldsController.GetFieldsToHarvestCount() <= 0)
             {
                 farmshed.FieldsController.HarvestSettler = null;

@@ -31,7 +31,7 @@ namespace ElleLia.VF.Agriculture.Logic
 
             // The manager is kept in a variable because its settler is needed after the workplace
             // check.
-            if (manager?.Workplace is not FarmshedObjectManager farmshed) return null;
+            if (manager?.Workplace is not FarmshedObjectManager farmshed) return DefaultResult;
 
             if (farmshed.FieldsController.ClearSettler == null)
             {

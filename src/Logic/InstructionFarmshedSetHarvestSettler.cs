@@ -26,11 +26,9 @@ namespace ElleLia.VF.Agriculture.Logic
 
             var aiManager = container.GetElement<IWorkplaceAiManager>();
 
-            // Returning null rather than DefaultResult when the character has no farmshed
-            // workplace; the same pattern recurs in the other steps.
             if (aiManager?.Workplace is not FarmshedObjectManager farmshedManager)
             {
-                return null;
+                return DefaultResult;
             }
 
             // Only fills an empty slot, so the first settler keeps the role until something else

@@ -33,11 +33,11 @@ namespace ElleLia.VF.Agriculture.Logic
             IWorkplaceAiManager workplaceManager = _character.GetContainer(p_args).GetElement<IWorkplaceAiManager>();
             // Acts only when the character's workplace is a farm shed; a missing manager or any
             // other workplace ends the run here.
-            if (!(workplaceManager?.Workplace is FarmshedObjectManager farmshedObject)) return null;
+            if (!(workplaceManager?.Workplace is FarmshedObjectManager farmshedObject)) return DefaultResult;
             GameObject field = _field.Get(p_args);
             var interactableManager = farmshedObject.FieldsController.GetField(field);
             var order = farmshedObject.OrdersController.GetOrderOrDefault(interactableManager);
-            if (order == null) return null;
+            if (order == null) return DefaultResult;
             // Only the order's assignee is set to null.
             order.AssignSetter(null);
             return DefaultResult;

@@ -36,7 +36,7 @@ namespace ElleLia.VF.Agriculture.Logic
 
             if (aiManager?.Workplace is not FarmshedObjectManager farmshedManager)
             {
-                return null;
+                return DefaultResult;
             }
 
             FieldsInformation fieldInfo = farmshedManager.FieldsController.GetFieldsInformation();

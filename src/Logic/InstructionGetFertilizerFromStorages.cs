@@ -57,10 +57,10 @@ namespace ElleLia.VF.Agriculture.Logic
                 return false;
             }
 
-            // Takes out the item found in the chest by its ID and adds one only after removal
-            // succeeded; a failed add does not restore it.
-            return chestableManager.Chest.Inventory.Remove(chestItems.Item.ID, string.Empty, 1) &&
-                   p_characterInventory.Add(chestItems.Item.ID, string.Empty, 1);
+            // Adds one of the item found in the chest by its ID and takes it out only after the add
+            // succeeded, so a refused item stays in the chest.
+            return p_characterInventory.Add(chestItems.Item.ID, string.Empty, 1) &&
+                   chestableManager.Chest.Inventory.Remove(chestItems.Item.ID, string.Empty, 1);
         }
 
         private bool TransferFromStorages(IInventoryObjectManager p_characterInventory, IStorageSceneManager p_storagesManager)
@@ -73,8 +73,8 @@ namespace ElleLia.VF.Agriculture.Logic
             }
 
             // This path removes and adds by item reference rather than by ID, moving one unit.
-            return p_storagesManager.Remove(chestItems.Item, 1) &&
-                   p_characterInventory.Add(chestItems.Item, 1);
+            return p_characterInventory.Add(chestItems.Item, 1) &&
+                   p_storagesManager.Remove(chestItems.Item, 1);
         }
     }
 }

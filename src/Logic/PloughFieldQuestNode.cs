@@ -61,8 +61,9 @@ namespace ElleLia.VF.Agriculture.Logic
                 return;
             }
 
-            // The handler unsubscribes itself, so each started interaction adds at most one to the
-            // count.
+            // Removing before adding keeps a restarted interaction from subscribing twice; the
+            // handler unsubscribes itself, so each execute adds at most one to the count.
+            _agricultureInteractable.CurrentController.OnExecuted -= ControllerExecutedHandler;
             _agricultureInteractable.CurrentController.OnExecuted += ControllerExecutedHandler;
         }
 

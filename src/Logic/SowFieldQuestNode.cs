@@ -62,6 +62,7 @@ namespace ElleLia.VF.Agriculture.Logic
                 return;
             }
 
+            _sowedController.OnExecuted -= ControllerExecutedHandler;
             _sowedController.OnExecuted += ControllerExecutedHandler;
         }
 

@@ -104,6 +104,7 @@ namespace ElleLia.VF.Agriculture.Logic
 
             // The count does not change when the interaction starts. It changes only when this
             // controller reports that it has executed.
+            agricultureInteractable.CurrentController.OnExecuted -= ControllerExecutedHandler;
             agricultureInteractable.CurrentController.OnExecuted += ControllerExecutedHandler;
         }
 

@@ -237,7 +237,7 @@ namespace ElleLia.VF.Agriculture.Presentation
             {
                 // The inner vertical group is rebuilt right away so the outer horizontal layout
                 // below measures its new size.
-                SetNeededItemInfo();
+                SetNeededItemInfo(p_type);
                 _neededItemContent.SetLayoutVertical();
                 LayoutRebuilder.ForceRebuildLayoutImmediate(_neededItemContent.transform as RectTransform);
             }
@@ -246,11 +246,11 @@ namespace ElleLia.VF.Agriculture.Presentation
         }
 
         /// <summary>
-        /// Seeds take priority whenever both are chosen, even on the fertilizing step.
+        /// Shows the item that the step consumes, the seeds or the fertilizer.
         /// </summary>
-        private void SetNeededItemInfo()
+        private void SetNeededItemInfo(NeededItemType p_type)
         {
-            ItemStack itemStack = _playerInventoryManager.GetStack(_playerAgricultureManager.SeedsItem != null
+            ItemStack itemStack = _playerInventoryManager.GetStack(p_type == NeededItemType.Seeds
                 ? _playerAgricultureManager.SeedsItem
                 : _playerAgricultureManager.FertilizerItem);
 
