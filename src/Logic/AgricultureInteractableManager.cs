@@ -476,7 +476,7 @@ namespace ElleLia.VF.Agriculture.Logic
                 return;
             }
 
-            var nextController = GetNextController(true);
+            var nextController = GetNextController(true) ?? _controllers[0];
             // When the next stage is a decal, the field carries no crop scheme yet.
             if(nextController.References.IsDecal)
             {
