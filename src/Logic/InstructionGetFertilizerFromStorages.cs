@@ -72,7 +72,7 @@ namespace ElleLia.VF.Agriculture.Logic
                 return false;
             }
 
-            // This path removes and adds by item reference rather than by ID, moving one unit.
+            // This path adds and removes by item reference rather than by ID, moving one unit.
             return p_characterInventory.Add(chestItems.Item, 1) &&
                    p_storagesManager.Remove(chestItems.Item, 1);
         }
