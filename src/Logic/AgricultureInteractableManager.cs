@@ -80,7 +80,7 @@ namespace ElleLia.VF.Agriculture.Logic
             _interactionSceneManager = Container.Scene.GetElement<IInteractionSceneManager>();
 
             var interactionsDatabase = Container.Scene.Project.Databases.GetElement<InteractionsDatabaseSO>();
-            InteractionDefinition = interactionsDatabase.GetElementByID(0x00070009u);
+            InteractionDefinition = interactionsDatabase.GetElementByID((uint)InteractionDefinitionList.Agriculture);
             _database = Container.Scene.Project.Databases.GetElement<AgricultureSchemesDatabaseSO>();
             // Controllers are built once here and reused; stages are switched by enabling and
             // disabling them, never by recreating them.

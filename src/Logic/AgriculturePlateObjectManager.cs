@@ -18,7 +18,7 @@ namespace ElleLia.VF.Agriculture.Logic {
         /// Fixed database ID of the plate interaction definition; a mismatch with the interactions
         /// database breaks the lookup.
         /// </summary>
-        private const uint PlateInteractionId = 458783u;
+        private const uint PlateInteractionId = (uint)InteractionDefinitionList.Farmshed;
 
         private readonly AgriculturePlateObjectData _data;
         private Interaction.Logic.Interaction _interaction;

@@ -2,6 +2,7 @@ using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Quests.Logic;
 using ElleLia.Core.Save.Logic;
 using ElleLia.VF.Agriculture.Data;
+using ElleLia.VF.Interaction.Data;
 using ElleLia.VF.Interaction.Logic;
 using UnityEngine;
 
@@ -14,7 +15,7 @@ namespace ElleLia.VF.Agriculture.Logic
     [NodeGroup("Agriculture")]
     internal class PloughFieldQuestNode : QuestNode
     {
-        private static uint _interactionId = 458761;
+        private static uint _interactionId = (uint)InteractionDefinitionList.Agriculture;
         private static readonly string _key = "plought_field";
 
         [SerializeField] private int _amount = 1;

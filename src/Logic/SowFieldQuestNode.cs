@@ -2,6 +2,7 @@ using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Quests.Logic;
 using ElleLia.Core.Save.Logic;
 using ElleLia.VF.Agriculture.Data;
+using ElleLia.VF.Interaction.Data;
 using ElleLia.VF.Interaction.Logic;
 using UnityEngine;
 
@@ -13,7 +14,7 @@ namespace ElleLia.VF.Agriculture.Logic
     [NodeGroup("Agriculture")]
     internal class SowFieldQuestNode : QuestNode
     {
-        private static uint _interactionId = 458761;
+        private static uint _interactionId = (uint)InteractionDefinitionList.Agriculture;
         private static readonly string _key = "sow_field";
 
         [SerializeField] private AgricultureSchemeSO _scheme;

@@ -1,6 +1,7 @@
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Quests.Logic;
 using ElleLia.Core.Save.Logic;
+using ElleLia.VF.Interaction.Data;
 using ElleLia.VF.Interaction.Logic;
 using UnityEngine;
 
@@ -26,7 +27,7 @@ namespace ElleLia.VF.Agriculture.Logic
 
         #region Private
 
-        private static uint _interactionId = 0x70009;
+        private static uint _interactionId = (uint)InteractionDefinitionList.Agriculture;
 
         private static readonly string _key = "spoiled_field";
 
