@@ -53,7 +53,7 @@ namespace ElleLia.VF.Agriculture.Logic
         {
             // Without an inventory nothing is consumed and the stage does not execute, so the plot
             // stays in its current state.
-            if (p_objectContainer.GetElement<IInventoryObjectManager>(false) is not { } _inventory)
+            if (p_objectContainer.GetElement<IInventoryObjectManager>(false) is not { } inventory)
             {
                 return;
             }
@@ -61,8 +61,8 @@ namespace ElleLia.VF.Agriculture.Logic
             // The seed is taken from the scheme being sown, not from the container's selected
             // seeds that CanInteract checks.
             var itemID = new UlongID(p_scheme.SeedScheme.ElementID.Value);
-            var seedItem = _inventory.GetStack(itemID).Item as SeedItem;
-            _inventory.Remove(seedItem, 1);
+            var seedItem = inventory.GetStack(itemID).Item as SeedItem;
+            inventory.Remove(seedItem, 1);
 
             // Cached before Execute because OnExecute reads it to find the stage config.
             _cacheScheme = p_scheme;
@@ -83,12 +83,12 @@ namespace ElleLia.VF.Agriculture.Logic
         {
             // Interaction needs a selected seed item and at least one of it in the inventory; an
             // empty stack blocks sowing.
-            if (p_objectContainer.GetElement<IAgricultureObjectManager>(false) is not { } _agricultureManager || _agricultureManager.SeedsItem == null)
+            if (p_objectContainer.GetElement<IAgricultureObjectManager>(false) is not { } agricultureManager || agricultureManager.SeedsItem == null)
             {
                 return false;
             }
 
-            if (p_objectContainer.GetElement<IInventoryObjectManager>(false) is not { } _inventory || _inventory.GetStack(_agricultureManager.SeedsItem) is not { } _stack || _stack.Amount <= 0)
+            if (p_objectContainer.GetElement<IInventoryObjectManager>(false) is not { } inventory || inventory.GetStack(agricultureManager.SeedsItem) is not { } stack || stack.Amount <= 0)
             {
                 return false;
             }
@@ -100,7 +100,7 @@ namespace ElleLia.VF.Agriculture.Logic
         {
             // Farmshed orders check the settler's inventory for the order's own scheme seed
             // instead of a selected seed.
-            if (p_orderController.Settler.Container.GetElement<IInventoryObjectManager>(true).GetStack(p_orderController.Scheme.SeedScheme) is not { } _stack || _stack.Amount <= 0)
+            if (p_orderController.Settler.Container.GetElement<IInventoryObjectManager>(true).GetStack(p_orderController.Scheme.SeedScheme) is not { } stack || stack.Amount <= 0)
             {
                 return false;
             }
@@ -125,13 +125,13 @@ namespace ElleLia.VF.Agriculture.Logic
 
             // A default ID means the plot had no sown scheme, so loading succeeds without
             // restoring a decal.
-            var _elementID = p_register.GetValue<UintID>(1);
-            if (_elementID == default)
+            var elementID = p_register.GetValue<UintID>(1);
+            if (elementID == default)
             {
                 return true;
             }
 
-            _cacheScheme = SceneContainer.Project.Databases.GetDatabaseElement<AgricultureSchemeSO>(_elementID, true);
+            _cacheScheme = SceneContainer.Project.Databases.GetDatabaseElement<AgricultureSchemeSO>(elementID, true);
 
             // Restores the decal material here so the plot looks sown before any new execute runs.
             if (_sownConfig == null)

@@ -47,22 +47,22 @@ namespace ElleLia.VF.Agriculture.Logic
 
         protected override void OnInteract(IObjectContainer p_objectContainer, AgricultureSchemeSO p_scheme, ToolItem p_usedToolItem)
         {
-            var _inventory = p_objectContainer.GetElement<IInventoryObjectManager>(false);
-            var _database = p_objectContainer.Scene.Project.Databases.GetElement<ItemsDatabaseSO>();
+            var inventory = p_objectContainer.GetElement<IInventoryObjectManager>(false);
+            var database = p_objectContainer.Scene.Project.Databases.GetElement<ItemsDatabaseSO>();
 
             var itemID = new UlongID(_spoiledConfig.PlantWasteReference.ItemScheme.ElementID.Value);
             // A fresh waste item instance is created for each clearing, with an empty GUID string
             // as its identifier.
-            var spoiledItem = _database.CreateEntityInstance(p_objectContainer.Scene, itemID, Guid.Empty.ToString(), true);
+            var spoiledItem = database.CreateEntityInstance(p_objectContainer.Scene, itemID, Guid.Empty.ToString(), true);
             var amount = _spoiledConfig.PlantWasteReference.GetAmount();
-            _inventory.Add(spoiledItem, amount);
+            inventory.Add(spoiledItem, amount);
 
             // Only non-player containers report collected items to their AI manager, so settlers
             // can track what they gathered.
             if (!p_objectContainer.IsPlayer)
             {
-                var _agricultureManager = p_objectContainer.GetElement<IAgricultureAiManager>(true);
-                _agricultureManager.AddCollectedItem(spoiledItem, amount);
+                var agricultureManager = p_objectContainer.GetElement<IAgricultureAiManager>(true);
+                agricultureManager.AddCollectedItem(spoiledItem, amount);
             }
 
             if (Definition.Vfx != null)

@@ -193,11 +193,11 @@ namespace ElleLia.VF.Agriculture.Logic
 
         public virtual bool Load(ILoadRegisterController p_register, bool p_currentController)
         {
-            var _projectManager = SceneContainer.Project.GetElement<ISaveProjectManager>(true);
-            var _guid = _projectManager.SaveElementsDatabase.RegisterToGuid[p_register.Definition];
+            var projectManager = SceneContainer.Project.GetElement<ISaveProjectManager>(true);
+            var guid = projectManager.SaveElementsDatabase.RegisterToGuid[p_register.Definition];
             // Returns false when the register belongs to another stage type, so the caller can try
             // other controllers.
-            if (_guid.ToString() != SaveRegisterID)
+            if (guid.ToString() != SaveRegisterID)
             {
                 return false;
             }

@@ -53,26 +53,26 @@ namespace ElleLia.VF.Agriculture.Logic
                 return;
             }
 
-            if (p_interactable is not AgricultureInteractableManager _agricultureInteractable)
+            if (p_interactable is not AgricultureInteractableManager agricultureInteractable)
             {
                 return;
             }
 
             // Scheme and stage are checked when the interaction starts, not when it finishes.
-            if (_agricultureInteractable.CurrentScheme != _scheme)
+            if (agricultureInteractable.CurrentScheme != _scheme)
             {
                 return;
             }
 
-            if (_agricultureInteractable.CurrentController is not AgricultureGrowthController)
+            if (agricultureInteractable.CurrentController is not AgricultureGrowthController)
             {
                 return;
             }
 
             // Removing before adding keeps a restarted interaction from subscribing twice; the
             // handler unsubscribes itself, so each execute counts once.
-            _agricultureInteractable.CurrentController.OnExecuted -= ControllerExecutedHandler;
-            _agricultureInteractable.CurrentController.OnExecuted += ControllerExecutedHandler;
+            agricultureInteractable.CurrentController.OnExecuted -= ControllerExecutedHandler;
+            agricultureInteractable.CurrentController.OnExecuted += ControllerExecutedHandler;
         }
 
         private void ControllerExecutedHandler(IAgricultureStageController p_controller, IObjectContainer p_objectContainer, bool p_result)

@@ -51,21 +51,21 @@ namespace ElleLia.VF.Agriculture.Logic
                 return;
             }
             
-            if (p_interactable is not AgricultureInteractableManager _agricultureInteractable)
+            if (p_interactable is not AgricultureInteractableManager agricultureInteractable)
             {
                 return;
             }
 
             // Only plots currently in the ploughed stage are watched.
-            if (_agricultureInteractable.CurrentController is not AgriculturePloughedController)
+            if (agricultureInteractable.CurrentController is not AgriculturePloughedController)
             {
                 return;
             }
 
             // Removing before adding keeps a restarted interaction from subscribing twice; the
             // handler unsubscribes itself, so each execute adds at most one to the count.
-            _agricultureInteractable.CurrentController.OnExecuted -= ControllerExecutedHandler;
-            _agricultureInteractable.CurrentController.OnExecuted += ControllerExecutedHandler;
+            agricultureInteractable.CurrentController.OnExecuted -= ControllerExecutedHandler;
+            agricultureInteractable.CurrentController.OnExecuted += ControllerExecutedHandler;
         }
 
         private void ControllerExecutedHandler(IAgricultureStageController p_controller, IObjectContainer p_objectContainer, bool p_result)

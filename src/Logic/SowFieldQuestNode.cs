@@ -51,20 +51,20 @@ namespace ElleLia.VF.Agriculture.Logic
                 return;
             }
 
-            if (p_interactable is not AgricultureInteractableManager  _agricultureInteractable)
+            if (p_interactable is not AgricultureInteractableManager  agricultureInteractable)
             {
                 return;
             }
 
             // The scheme is not known at start, since the plot only caches it while sowing, so it
             // is checked on execute.
-            if (_agricultureInteractable.CurrentController is not AgricultureSowedController _sowedController)
+            if (agricultureInteractable.CurrentController is not AgricultureSowedController sowedController)
             {
                 return;
             }
 
-            _sowedController.OnExecuted -= ControllerExecutedHandler;
-            _sowedController.OnExecuted += ControllerExecutedHandler;
+            sowedController.OnExecuted -= ControllerExecutedHandler;
+            sowedController.OnExecuted += ControllerExecutedHandler;
         }
 
         private void ControllerExecutedHandler(IAgricultureStageController p_controller, IObjectContainer p_objectContainer, bool p_result)
@@ -75,7 +75,7 @@ namespace ElleLia.VF.Agriculture.Logic
 
             // The scheme is read from the player's current interaction, so a mismatch or another
             // interaction type adds nothing.
-            if (_interactionManager.CurrentInteraction is not AgricultureInteraction _agricultureInteraction || _agricultureInteraction.Scheme != _scheme)
+            if (_interactionManager.CurrentInteraction is not AgricultureInteraction agricultureInteraction || agricultureInteraction.Scheme != _scheme)
             {
                 return;
             }
