@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Architecture.Logic;
@@ -18,11 +17,11 @@ namespace ElleLia.VF.Agriculture.Logic
         /// <summary>
         /// Exposes the live list, so callers can change it directly.
         /// </summary>
-        public List<ValueTuple<Item, int>> CollectedItems => _collectedItems;
+        public List<(Item item, int amount)> CollectedItems => _collectedItems;
 
         private IWorkplaceAiManager _workplaceManager;
         private IInventoryObjectManager _inventoryManager;
-        private readonly List<ValueTuple<Item, int>> _collectedItems = new List<ValueTuple<Item, int>>();
+        private readonly List<(Item item, int amount)> _collectedItems = new List<(Item item, int amount)>();
 
         public AgricultureAiManager(IObjectContainer p_container) : base(p_container)
         {

@@ -58,7 +58,7 @@ namespace ElleLia.VF.Agriculture.Logic
 			IAgricultureObjectManager agricultureManager = p_objectContainer.GetElement<IAgricultureObjectManager>();
 			if (agricultureManager == null || agricultureManager.FertilizerItem == null)
 			{
-				_notificationManager.Print(new WarningNotification(((Definition as AgricultureFertillizedStageDefinitionSO).EquipFertilizerNotificationText)));
+				_notificationManager.Print(new WarningNotification((Definition as AgricultureFertillizedStageDefinitionSO).EquipFertilizerNotificationText));
 				return false;
 			}
 

@@ -66,8 +66,7 @@ namespace ElleLia.VF.Agriculture.Logic
 		/// </summary>
 		protected override void OnDestoyed()
 		{
-			IObjectContainer objectContainer = SceneContainer.Project.Player;
-			RestoreSeedItem(objectContainer);
+			RestoreSeedItem(SceneContainer.Project.Player);
 		}
 
 		protected override void OnTick(float p_minutes, float p_growMultiplier)

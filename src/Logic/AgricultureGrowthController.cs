@@ -181,7 +181,7 @@ namespace ElleLia.VF.Agriculture.Logic
 
 			_timer = p_register.GetValue<float>((uint)SaveKey.Timer);
 			_chances.Clear();
-			_chances.AddRange(p_register.GetValue<float[][]>((uint)SaveKey.Chances).Select(x => x.ToList()).ToList());
+			_chances.AddRange(p_register.GetValue<float[][]>((uint)SaveKey.Chances).Select(x => x.ToList()));
 
 			return true;
 		}

@@ -701,12 +701,11 @@ namespace ElleLia.VF.Agriculture.Logic
 
             foreach (var controller in _controllers)
             {
-                var currentController = controller;
                 p_register.SubscribeRuntimeRegisterLoadCallback((ILoadRegisterController register) =>
                 {
                     // Each controller restores its own data; only the saved current one is told
                     // that it is active.
-                    currentController.Load(register, currentController.Definition.ElementID == currentControllerID);
+                    controller.Load(register, controller.Definition.ElementID == currentControllerID);
                 });
             }
 
@@ -728,7 +727,7 @@ namespace ElleLia.VF.Agriculture.Logic
                 if (prevController.References.DecalProjector != null && prevController.DecalMaterial != null)
                 {
                     // A growing stage with hidden seeds keeps its decal unchanged.
-                    if (CurrentController is not AgricultureGrowingController || ((AgricultureGrowingController)CurrentController).IsSeedsVisible)
+                    if (CurrentController is not AgricultureGrowingController growingController || growingController.IsSeedsVisible)
                     {
                         prevController.References.DecalProjector.material = prevController.DecalMaterial;
                     }

@@ -307,7 +307,7 @@ namespace ElleLia.VF.Agriculture.Logic {
             float sum = 0;
             _growTimeMultipliers.Values.ForEach(p_multiplier => sum += p_multiplier);
 
-            _growMultiplier = sum / (1f * _growTimeMultipliers.Count);
+            _growMultiplier = sum / _growTimeMultipliers.Count;
         }
 
         private void RecalculatePlayerGrowMultiplier() {
@@ -320,7 +320,7 @@ namespace ElleLia.VF.Agriculture.Logic {
             float sum = 0;
             _growTimePlayerMultipliers.Values.ForEach(p_multiplier => sum += p_multiplier);
 
-            _playerGrowMultiplier = sum / (1f * _growTimePlayerMultipliers.Count);
+            _playerGrowMultiplier = sum / _growTimePlayerMultipliers.Count;
         }
 
         private void TimeMinutesAddedHandler(byte p_minutes) {

@@ -18,7 +18,7 @@ namespace ElleLia.VF.Agriculture.Logic
     [Image(typeof(IconVector3), ColorTheme.Type.TextLight)]
     public class ConditionHasFertilizerInInventoryOrStorages : ObjectContainerCondition<IAgricultureAiManager>
     {
-        protected override string Summary => $"Has Fertilizer In Inventory Or Storages";
+        protected override string Summary => "Has Fertilizer In Inventory Or Storages";
 
         protected override bool Result(Args p_args, IObjectContainer p_container, IAgricultureAiManager p_manager)
         {

@@ -18,7 +18,7 @@ namespace ElleLia.VF.Agriculture.Logic
     [Image(typeof(IconVector3), ColorTheme.Type.TextLight)]
     public class ConditionHasFieldsToHarvest : ObjectContainerCondition<IWorkplaceAiManager>
     {
-        protected override string Summary => $"Has Fields To Harvest";
+        protected override string Summary => "Has Fields To Harvest";
 
         protected override bool Result(Args p_args, IObjectContainer p_container, IWorkplaceAiManager p_manager)
         {

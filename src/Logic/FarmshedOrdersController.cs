@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Save.Logic;
 using ElleLia.VF.Agriculture.Data;
@@ -97,7 +96,7 @@ namespace ElleLia.VF.Agriculture.Logic
 
     public int GetTotalOrdersAmount()
     {
-      return _ordersControllers.Count();
+      return _ordersControllers.Count;
     }
 
     public int GetFreeOrdersAmount()

@@ -95,7 +95,7 @@ namespace ElleLia.VF.Agriculture.Logic
         /// </summary>
         private bool CheckMetConditions()
         {
-            var allCompleted = _cropsToHarvest.All(field =>
+            return _cropsToHarvest.All(field =>
             {
                 if (_harvestedCrops.TryGetValue(field.CropsScheme, out var harvestedAmount))
                 {
@@ -104,7 +104,6 @@ namespace ElleLia.VF.Agriculture.Logic
 
                 return false;
             });
-            return allCompleted;
         }
 
         public override string GetSaveRegisterID()

@@ -214,14 +214,14 @@ namespace ElleLia.VF.Agriculture.Presentation
         {
             // Only plate interactables open this board, and every other interaction is ignored.
             // The board is bound to the farmshed that owns the plate, not to the plate itself.
-            if ((p_interactableManager as IAgriculturePlateObjectManager) is not { } farmshedObjectManager)
+            if (p_interactableManager is not IAgriculturePlateObjectManager plateManager)
             {
                 return;
             }
 
             // This must be assigned before ShowHidePanel, because the activation steps read
             // _farmshedObjectManager for upgrades, order events, missing tools and both tabs.
-            _farmshedObjectManager = farmshedObjectManager.GetFarmshed();
+            _farmshedObjectManager = plateManager.GetFarmshed();
             ShowHidePanel(true, false);
         }
 
@@ -542,13 +542,12 @@ namespace ElleLia.VF.Agriculture.Presentation
         {
             _missingToolsElement.DestroyAllRuntimeElements();
 
-            var farmshed = _farmshedObjectManager;
             // Activation calls this before any null-safe path, and a farmshed may not be bound
             // yet, so the list is cleared and left empty.
-            if (farmshed == null) 
+            if (_farmshedObjectManager == null) 
                 return;
 
-            var missingTools = farmshed.GetMissingTools();
+            var missingTools = _farmshedObjectManager.GetMissingTools();
             foreach (var missingToolCategory in missingTools)
             {
                 var missingTool = _missingToolsElement.AddRuntimeElement().GetComponent<WorkplaceBoardMissingToolReferences>();
@@ -608,7 +607,7 @@ namespace ElleLia.VF.Agriculture.Presentation
         {
            // Efficiency is scaled to a percent and rounded to one decimal, for example 0.8456 →
            // 84.56 → 84.6%.
-           _workEfficiencyText.text = _workEfficiencyText.text = $"{_workEfficiencyLocalizedLabel.GetLocalizedString()}: {(float)Math.Round(_farmshedObjectManager.EfficiencyController.Efficiency * 100, 1)}%";
+           _workEfficiencyText.text = $"{_workEfficiencyLocalizedLabel.GetLocalizedString()}: {Math.Round(_farmshedObjectManager.EfficiencyController.Efficiency * 100, 1)}%";
         }
 
         #endregion

@@ -151,7 +151,7 @@ namespace ElleLia.VF.Agriculture.Presentation
                 {
                     continue;
                 }
-                if (!(stack.Item is FertilizerItem fertilizerItem))
+                if (!(stack.Item is FertilizerItem))
                 {
                     continue;
                 }
@@ -159,8 +159,7 @@ namespace ElleLia.VF.Agriculture.Presentation
                 fertilizeUiElements.Add(stackUiElement);
             }
 
-            var group = new AgricultureRadialGroup(fertilizeUiElements.ToArray());
-            _radialGroup = group;
+            _radialGroup = new AgricultureRadialGroup(fertilizeUiElements.ToArray());
         }
 
         /// <summary>
@@ -178,7 +177,7 @@ namespace ElleLia.VF.Agriculture.Presentation
                     continue;
                 }
 
-                if (!(stack.Item is SeedItem seedItem))
+                if (!(stack.Item is SeedItem))
                 {
                     continue;
                 }
@@ -186,8 +185,7 @@ namespace ElleLia.VF.Agriculture.Presentation
                 seedUiElements.Add(stackUiElement);
             }
 
-            var group = new AgricultureRadialGroup(seedUiElements.ToArray());
-            _radialGroup = group;
+            _radialGroup = new AgricultureRadialGroup(seedUiElements.ToArray());
         }
 
         private IConstructionUIGroup GetConstructionGroupHandler()
