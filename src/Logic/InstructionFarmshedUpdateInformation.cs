@@ -42,9 +42,9 @@ namespace ElleLia.VF.Agriculture.Logic
             FieldsInformation fieldInfo = farmshedManager.FieldsController.GetFieldsInformation();
             // The sow flag counts every order, including those already taken, so it stays true
             // while any order exists.
-            var todaysFieldsToSow = farmshedManager.OrdersController.GetTotalOrdersAmount();
+            var ordersAmount = farmshedManager.OrdersController.GetTotalOrdersAmount();
 
-            this._hasFieldsToSow.Set(todaysFieldsToSow > 0, p_args);
+            this._hasFieldsToSow.Set(ordersAmount > 0, p_args);
             // Harvest follows the growth count and clearing follows the spoiled count; each flag
             // is true only when its count is above zero.
             this._hasFieldsToHarvest.Set(fieldInfo.GrowthAmount > 0, p_args);

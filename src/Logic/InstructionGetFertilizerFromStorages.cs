@@ -65,16 +65,16 @@ namespace ElleLia.VF.Agriculture.Logic
 
         private bool TransferFromStorages(IInventoryObjectManager p_characterInventory, IStorageSceneManager p_storagesManager)
         {
-            var chestItems = ItemsUtility.GetItemOfTypeFromStorages<FertilizerItem>(p_storagesManager);
+            var storageItems = ItemsUtility.GetItemOfTypeFromStorages<FertilizerItem>(p_storagesManager);
 
-            if (chestItems == null)
+            if (storageItems == null)
             {
                 return false;
             }
 
             // This path adds and removes by item reference rather than by ID, moving one unit.
-            return p_characterInventory.Add(chestItems.Item, 1) &&
-                   p_storagesManager.Remove(chestItems.Item, 1);
+            return p_characterInventory.Add(storageItems.Item, 1) &&
+                   p_storagesManager.Remove(storageItems.Item, 1);
         }
     }
 }

@@ -315,7 +315,7 @@ namespace ElleLia.VF.Agriculture.Presentation
             {
                 FarmshedWarehouseItemUIController warehouseController = _warehouseListContainer.AddRuntimeElement().GetComponent<FarmshedWarehouseItemUIController>();
                 ItemStack plantStack =_storagesManager.GetStack(orderScheme.PlantScheme);
-                ItemStack plantSeed =_storagesManager.GetStack(orderScheme.SeedScheme);
+                ItemStack seedStack =_storagesManager.GetStack(orderScheme.SeedScheme);
 
                 IInventoryObjectManager inventory = _farmshedObjectManager.Chest.Container.GetElement<IInventoryObjectManager>();
 
@@ -325,7 +325,7 @@ namespace ElleLia.VF.Agriculture.Presentation
                 warehouseController.UpdateValues(orderScheme.PlantScheme.Data.Icon, 
                     orderScheme.SeedScheme.Data.Icon, 
                     (plantStack?.Amount ?? 0) + plantStackAmount, 
-                    (plantSeed?.Amount ?? 0) + seedStackAmount);
+                    (seedStack?.Amount ?? 0) + seedStackAmount);
             }
         }
 

@@ -22,9 +22,9 @@ namespace ElleLia.VF.Agriculture.Presentation
 
         private IInteractionSceneManager _interactionSceneManager;
         private InteractionDefinitionSO _interactionDefinition;
-        private TextMeshProUGUI _lootableName;
+        private TextMeshProUGUI _objectName;
         private TextMeshProUGUI _inputText;
-        private TextMeshProUGUI _lootAction;
+        private TextMeshProUGUI _actionText;
 
         public void Initialize(UiElement p_uiElement, ISceneContainer p_container)
         {
@@ -32,9 +32,9 @@ namespace ElleLia.VF.Agriculture.Presentation
             _interactionDefinition = interactionsDatabase.GetElementByID(InteractionDefinitionID);
 
             _interactionSceneManager = p_container.GetElement<IInteractionSceneManager>(true);
-            _lootableName = p_uiElement.GetReference<TextMeshProUGUI>("Object Name");
+            _objectName = p_uiElement.GetReference<TextMeshProUGUI>("Object Name");
             _inputText = p_uiElement.GetReference<TextMeshProUGUI>("Input Text");
-            _lootAction = p_uiElement.GetReference<TextMeshProUGUI>("Action Text");
+            _actionText = p_uiElement.GetReference<TextMeshProUGUI>("Action Text");
         }
 
         /// <summary>
@@ -42,9 +42,9 @@ namespace ElleLia.VF.Agriculture.Presentation
         /// </summary>
         public void Setup(IInteractableObjectManager p_interactable, RaycastHit p_raycastHit)
         {
-            _lootableName.text = p_interactable.InteractableName;
+            _objectName.text = p_interactable.InteractableName;
             _inputText.text = _interactionSceneManager.GetInputBindingString(_interactionDefinition.Input);
-            _lootAction.text = _interactionDefinition.GetInteractionText();
+            _actionText.text = _interactionDefinition.GetInteractionText();
         }
 
         public void Disable()
